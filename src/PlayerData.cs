@@ -1,0 +1,20 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+[System.Serializable]
+public class PlayerData  {
+
+    public int[] data; 
+
+    public PlayerData(PlayerManager pl) {
+        // The abilities dictionary must contain BUBBLE, FIRE and FREEZE or the indexer throws
+        // KeyNotFoundException.
+        Dictionary<string, int> temp = new Dictionary<string,int>(pl.getAbilities());
+        data = new int[5];
+        data[0] = pl.getCoins();
+        data[1] = temp["BUBBLE"];
+        data[2] = temp["FIRE"];
+        data[3] = temp["FREEZE"];
+        data[4]=pl.getHighScore();
+    }
+}
