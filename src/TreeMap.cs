@@ -1625,11 +1625,11 @@ public class TreeMap : MonoBehaviour
     public void FireGift()
     {
         StartCoroutine("PopUpInfo", 1);
-        ab3.AddAbilityLeft();
-        abilitiesUiText[2].text = "x" + ab3.getAbilityLeft();
-        if (ab3.getAbilityLeft() > 0)
+        ab2.AddAbilityLeft();
+        abilitiesUiText[1].text = "x" + ab2.getAbilityLeft();
+        if (ab2.getAbilityLeft() > 0)
         {
-            abilityButtons[2].interactable = true;
+            abilityButtons[1].interactable = true;
         }
     }
 
@@ -1647,11 +1647,11 @@ public class TreeMap : MonoBehaviour
     public void IceGift()
     {
         StartCoroutine("PopUpInfo", 3);
-        ab2.AddAbilityLeft();
-        abilitiesUiText[1].text = "x" + ab2.getAbilityLeft();
-        if (ab2.getAbilityLeft() > 0)
+        ab3.AddAbilityLeft();
+        abilitiesUiText[2].text = "x" + ab3.getAbilityLeft();
+        if (ab3.getAbilityLeft() > 0)
         {
-            abilityButtons[1].interactable = true;
+            abilityButtons[2].interactable = true;
         }
     }
 
