@@ -1,0 +1,59 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// One player's session through the example host: a save folder of its own, the scenes as the
+/// example builds them, and the example's commands.
+/// </summary>
+public class Game
+{
+    static bool registered;
+    public readonly SaveLoadPrefManager prefs = SaveLoadPrefManager.instance;
+
+    public Game(string scene, params (string key, int value)[] saved)
+    {
+        Application.persistentDataPath = Directory.CreateTempSubdirectory("game").FullName;
+        if (!registered) Scenes.Register();
+        registered = true;
+        AdManager.instance.result = 1;
+        UnityEngine.Random.InitState(1);
+        foreach ((string key, int value) in saved) PlayerPrefs.SetInt(key, value);
+        Host.Load("MainMenuScene");
+        if (scene != "MainMenuScene") Run("scene " + scene);
+    }
+
+    public string Run(params string[] commands)
+    {
+        StringWriter output = new StringWriter();
+        Console.SetOut(output);
+        foreach (string command in commands) Commands.Run(command, output);
+        return output.ToString();
+    }
+
+    public string Show() => Run("show");
+
+    public string Text(string name) => GameObject.Find(name)?.GetComponent<UnityEngine.UI.Text>()?.text;
+
+    public bool CanPress(string name) => Show().Contains("button " + name + ": can be pressed");
+
+    public string[] Trunk() => Show().Split('\n').First(l => l.StartsWith("trunk: ")).Substring(7).Trim().Split(' ');
+
+    /// <summary>Taps the side whose two lowest tiles hold no branch on it.</summary>
+    public void SafeTap()
+    {
+        string[] trunk = Trunk();
+        Run(trunk[0] == "BranchLeft" || trunk[1] == "BranchLeft" ? "tap right" : "tap left");
+    }
+
+    public static T Field<T>(object target, string name) =>
+        (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(target);
+
+    public static void SetField(object target, string name, object value) =>
+        target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(target, value);
+}
