@@ -51,6 +51,45 @@ public class Game
         Run(trunk[0] == "BranchLeft" || trunk[1] == "BranchLeft" ? "tap right" : "tap left");
     }
 
+    /// <summary>Cuts safely until the dragon on that side can cut, then cuts on that side.</summary>
+    public void Stand(bool left)
+    {
+        string branch = left ? "BranchLeft" : "BranchRight";
+        while (Trunk().Take(2).Contains(branch)) SafeTap();
+        Run(left ? "tap left" : "tap right");
+    }
+
+    public GameObject Find(string name) => GameObject.Find(name);
+
+    public GameObject[] Objects() => UnityEngine.Host.Active().ToArray();
+
+    public bool Dead => TreeMap.instance.gameover;
+
+    /// <summary>Cuts as a careful player would: burns an enemy in reach while fire can be
+    /// pressed, else keeps away from the enemy and under a falling egg, only on a side with no
+    /// branch in the two lowest tiles; it waits rather than step next to a close enemy.</summary>
+    public void Play(int cuts)
+    {
+        for (int i = 0; i < cuts && !Dead; i++)
+        {
+            string[] trunk = Trunk();
+            GameObject enemy = Objects().FirstOrDefault(g => new[] { "Orc(Clone)", "Troll(Clone)", "Archer(Clone)" }.Contains(g.name));
+            GameObject egg = Find("Egg(Clone)");
+            float enemyX = enemy == null ? 0 : enemy.transform.position.x;
+            bool burn = egg == null && enemy != null && Math.Abs(enemyX) < 9 && CanPress("Fire");
+            bool left = burn ? enemyX < 0 : egg != null ? egg.transform.position.x < 0 : enemyX > 0;
+            bool urgent = egg != null || (enemy != null && Math.Abs(enemyX) < 7);
+            if (trunk.Take(2).Contains(left ? "BranchLeft" : "BranchRight"))
+            {
+                if (urgent) { Run("wait 0.2"); continue; }
+                left = !left;
+            }
+            Run(left ? "tap left" : "tap right");
+            if (burn && enemyX < 0 == left) Run("click Fire");
+            Run("wait 0.2");
+        }
+    }
+
     public static T Field<T>(object target, string name) =>
         (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(target);
 

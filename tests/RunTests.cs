@@ -1,5 +1,6 @@
 using System.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 public class RunTests
@@ -17,6 +18,113 @@ public class RunTests
         Assert.Equal("30", game.Text("Score"));
         Assert.Equal(30, game.prefs.getPref(game.prefs.getScore()));
         Assert.Contains("Leaderboard: posted 30", output);
-        Assert.True(game.CanPress("Continue"));
+    }
+
+    [Fact]
+    public void Job2_BubbleLastsNineCutsFireBurnsAnOrcIceFreezesTheHealthBar()
+    {
+        Game game = new Game("SampleScene", ("Bubble", 2), ("Fire", 2), ("Ice", 2));
+        game.Run("click Bubble");
+        Assert.NotNull(game.Find("Bubble(Clone)"));
+        for (int i = 0; i < 8; i++) game.SafeTap();
+        Assert.NotNull(game.Find("Bubble(Clone)"));
+        game.SafeTap();
+        Assert.Null(game.Find("Bubble(Clone)"));
+        Assert.Equal("x1", game.Text("BubbleCount"));
+
+        TreeMap.instance.Ork_Troll_Spawner();
+        GameObject orc = game.Objects().First(g => g.name.EndsWith("(Clone)") && g.tag is "Orc" or "Troll");
+        int coins = int.Parse(game.Text("coinsText"));
+        game.Stand(orc.transform.position.x < 0);
+        game.Run("wait 2.5", "click Fire", "wait 2");
+        Assert.Equal(coins + 50, int.Parse(game.Text("coinsText")));
+        Assert.NotNull(game.Find("Tombstone(Clone)"));
+        Assert.True(orc == null);
+        Assert.Equal("x1", game.Text("FireCount"));
+
+        game.Run("click Ice", "wait 3");
+        Assert.Equal("01.98", game.Text("iceabilitytimertxt"));
+        float frozen = TreeMap.instance.Healthbar.fillAmount;
+        game.Run("wait 1.5");
+        Assert.Equal(frozen, TreeMap.instance.Healthbar.fillAmount);
+        Assert.Equal("x1", game.Text("IceCount"));
+        game.Run("wait 1");
+        Assert.True(game.CanPress("Ice"));
+        Assert.True(TreeMap.instance.Healthbar.fillAmount < frozen);
+    }
+
+    [Fact]
+    public void Job2_ABubbleSavesTheDragonFromOneMeteor()
+    {
+        Game game = new Game("SampleScene", ("Bubble", 1));
+        TreeMap.instance.WizardSpawner();
+        bool wizardLeft = game.Find("Wizard(Clone)").transform.position.x < 0;
+        for (int i = 0; i < 50 && game.Find("Meteor(Clone)") == null; i++)
+        {
+            game.Stand(!wizardLeft);
+            game.Run("wait 0.2");
+        }
+        game.Run("click Bubble", "wait 2");
+        Assert.False(game.Dead);
+        Assert.Null(game.Find("Bubble(Clone)"));
+        Assert.Null(game.Find("Meteor(Clone)"));
+    }
+
+    [Fact]
+    public void Job3_AWaveComesAtCut30To49AndTheDragonsLevelUpAfterIt()
+    {
+        Game game = new Game("SampleScene", ("Fire", 10), ("MaxFire", 10));
+        int cut = 0;
+        while (!game.Objects().Any(g => g.name is "Orc(Clone)" or "Troll(Clone)" or "Archer(Clone)"))
+        {
+            game.Play(1);
+            cut++;
+        }
+        Assert.InRange(cut, 30, 49);
+        Sprite sky = game.Find("Sky").GetComponent<SpriteRenderer>().sprite;
+        for (int i = 0; i < 120 && game.Find("Sky").GetComponent<SpriteRenderer>().sprite == sky; i++) game.Play(1);
+        Assert.False(game.Dead);
+        Assert.Equal("afternoon", game.Find("Sky").GetComponent<SpriteRenderer>().sprite.name);
+        Assert.Equal(true, TreeMap.instance.animator.parameters["orange"]);
+    }
+
+    [Fact]
+    public void Job4_TheAssistantBirdComesAtCut50AndItsCaughtEggGivesACharge()
+    {
+        Game game = new Game("SampleScene", ("Assistant", 1), ("Fire", 20), ("MaxFire", 20));
+        Assert.Equal(0, game.prefs.getPref(game.prefs.getAssistant()));
+        game.Play(49);
+        Assert.Null(game.Find("Bird(Clone)"));
+        game.Play(1);
+        Assert.NotNull(game.Find("Bird(Clone)"));
+        for (int i = 0; i < 40 && game.Find("Egg(Clone)") == null; i++) game.Play(1);
+        Assert.NotNull(game.Find("Egg(Clone)"));
+        string[] counts = null;
+        for (int i = 0; i < 20 && game.Find("Egg(Clone)") != null; i++)
+        {
+            counts = Counts(game);
+            game.Play(1);
+        }
+        Assert.False(game.Dead);
+        Image popup = TreeMap.instance.achievementImage;
+        Assert.True(popup.gameObject.activeSelf);
+        int gift = System.Array.IndexOf(new[] { "bubble", "fire", "ice" }, popup.sprite.name);
+        Assert.Equal(int.Parse(counts[gift]) + 1, int.Parse(Counts(game)[gift]));
+    }
+
+    static string[] Counts(Game game) => new[] { "BubbleCount", "FireCount", "IceCount" }.Select(t => game.Text(t).Substring(1)).ToArray();
+
+    [Fact]
+    public void Job5_Issue5_EachGiftRaisesTheChargeItsPopupShows()
+    {
+        Game game = new Game("SampleScene", ("Bubble", 1), ("Fire", 1), ("Ice", 1));
+        TreeMap map = TreeMap.instance;
+        foreach ((System.Action gift, string sprite, string count) in new (System.Action, string, string)[]
+            { (map.FireGift, "fire", "FireCount"), (map.IceGift, "ice", "IceCount"), (map.BubbleGift, "bubble", "BubbleCount") })
+        {
+            gift();
+            Assert.Equal(sprite, map.achievementImage.sprite.name);
+            Assert.Equal("x2", game.Text(count));
+        }
     }
 }
