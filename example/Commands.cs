@@ -16,12 +16,11 @@ public static class Commands
         string[] words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
         if (words.Length == 0) return;
         string argument = words.Length > 1 ? words[1] : "";
+        int loads = Host.loads;
         switch (words[0])
         {
             case "scene":
-                // One frame loads the scene, the next starts its scripts.
                 SceneManager.LoadScene(argument);
-                Host.Frame();
                 Host.Frame();
                 break;
             case "tap":
@@ -52,6 +51,8 @@ public static class Commands
                 output.WriteLine("unknown command: " + line);
                 break;
         }
+        // A scene loaded at the end of a frame starts its scripts in the next one.
+        if (Host.loads != loads) Host.Frame();
     }
 
     /// <summary>The trunk from the bottom up, then each active object, text and button.</summary>

@@ -21,6 +21,7 @@ namespace UnityEngine
         static AsyncOperation pendingOperation;
 
         public static string sceneName { get; private set; }
+        public static int loads { get; private set; }
 
         /// <summary>Adds a scene to the build list; its index is its place in the list.</summary>
         public static void AddScene(string name, Action build) { scenes.Add(new KeyValuePair<string, Action>(name, build)); }
@@ -54,6 +55,7 @@ namespace UnityEngine
             objects.Clear();
             touching.Clear();
             loaded = false;
+            loads++;
             sceneName = name;
             scenes.First(s => s.Key == name).Value();
             loaded = true;

@@ -25,6 +25,7 @@ public class Game
         UnityEngine.Random.InitState(1);
         foreach ((string key, int value) in saved) PlayerPrefs.SetInt(key, value);
         Host.Load("MainMenuScene");
+        Host.Frame();
         if (scene != "MainMenuScene") Run("scene " + scene);
     }
 

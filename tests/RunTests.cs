@@ -128,3 +128,80 @@ public class RunTests
         }
     }
 }
+
+public class EndOfRunTests
+{
+    [Fact]
+    public void Job5_AReachedAchievementOpensItsChestOnceAndPaysItsReward()
+    {
+        Game game = new Game("SampleScene", ("Coins", 7));
+        for (int i = 0; i < 20; i++) game.SafeTap();
+        int runCoins = int.Parse(game.Text("coinsText"));
+        game.Run("wait 9");
+        Assert.Equal(100, game.prefs.getPref(game.prefs.getscroreName()));
+        Assert.Equal("Achievement Unlocked!", game.Text("Caption"));
+        game.Run("click Chest");
+        Assert.Equal("Score 100 in a run", game.Text("Caption"));
+        Assert.Equal("100", game.Text("RewardAmount"));
+        Assert.Equal("coins", game.Find("RewardKind").GetComponent<UnityEngine.UI.Image>().sprite.name);
+        Assert.Equal(7 + runCoins + 100, game.prefs.getPref(game.prefs.getCoins()));
+        game.Run("wait 3.1");
+        Assert.Null(game.Find("AchievementPanel"));
+        Assert.NotNull(game.Find("GameOver"));
+
+        game.Run("click Restart");
+        for (int i = 0; i < 20; i++) game.SafeTap();
+        game.Run("wait 9");
+        Assert.Null(game.Find("AchievementPanel"));
+        Assert.NotNull(game.Find("GameOver"));
+    }
+
+    [Fact]
+    public void Job6_PauseResumeRestartMenuAndLoading()
+    {
+        Game game = new Game("SampleScene");
+        for (int i = 0; i < 3; i++) game.SafeTap();
+        game.Run("click Pause", "tap left", "tap right");
+        Assert.Equal("15", game.Text("PausedScore"));
+        Assert.Equal("15", game.Text("counterText"));
+        game.Run("click Resume");
+        Assert.Null(game.Find("Paused"));
+        game.SafeTap();
+        Assert.Equal("20", game.Text("counterText"));
+        game.Run("click Pause", "click Restart");
+        Assert.Equal("0", game.Text("counterText"));
+        game.Run("click Pause", "click Menu");
+        Assert.Equal("MainMenuScene", Host.sceneName);
+
+        game.Run("scene SampleScene", "wait 9", "click LoadLevel", "wait 0.2");
+        Assert.NotNull(game.Find("Loading"));
+        Assert.InRange(game.Find("Progress").GetComponent<UnityEngine.UI.Slider>().value, 0.1f, 0.9f);
+        game.Run("wait 0.5");
+        Assert.Null(game.Find("Loading"));
+        Assert.Equal("SampleScene", Host.sceneName);
+    }
+
+    [Fact]
+    public void Job7_AdsContinueTheRunAndDoubleTheCoinsOrSayTheyFailed()
+    {
+        Game game = new Game("SampleScene", ("Coins", 10));
+        for (int i = 0; i < 19; i++) game.SafeTap();
+        int runCoins = int.Parse(game.Text("coinsText"));
+        Assert.True(runCoins > 0);
+        while (!game.Dead) game.Run(game.Trunk().Take(2).Contains("BranchLeft") ? "tap left" : "tap right");
+        AdManager.instance.result = 0;
+        game.Run("click Continue");
+        Assert.Contains("connection", game.Text("ContinueInfo"));
+        Assert.True(game.CanPress("Continue"));
+        AdManager.instance.result = 1;
+        game.Run("click DoubleCoins");
+        Assert.Equal(10 + runCoins * 3, game.prefs.getPref(game.prefs.getCoins()));
+        Assert.False(game.CanPress("DoubleCoins"));
+        game.Run("click Continue");
+        Assert.False(game.Dead);
+        Assert.Equal(1, TreeMap.instance.Healthbar.fillAmount);
+        game.SafeTap();
+        Assert.False(game.Dead);
+        Assert.Equal((5 * 21).ToString(), game.Text("counterText"));
+    }
+}
