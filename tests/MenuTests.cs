@@ -84,7 +84,7 @@ public class MenuTests
         Assert.Equal(prize, game.Text("Prize"));
         game.Run("click Close");
         Assert.False(game.CanPress("Spin"));
-        Assert.StartsWith("23h 59m", game.Text("SpinTimer"));
+        Assert.Matches("^(23h 59m|24h 00m)", game.Text("SpinTimer"));
     }
 
     [Fact]

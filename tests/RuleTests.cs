@@ -110,7 +110,7 @@ public class RuleTests
     {
         string Ago(TimeSpan span) => (DateTime.Now.Ticks - span.Ticks).ToString();
         Game game = new Game("MainMenuScene");
-        PlayerPrefs.SetString("Lastspintime", Ago(TimeSpan.FromHours(23)));
+        PlayerPrefs.SetString("Lastspintime", Ago(TimeSpan.FromHours(23) + TimeSpan.FromSeconds(30)));
         game.Run("scene MainMenuScene");
         Assert.False(game.CanPress("Spin"));
         Assert.StartsWith("00h 59m", game.Text("SpinTimer"));
