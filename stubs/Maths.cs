@@ -89,7 +89,7 @@ namespace UnityEngine
         /// <summary>The int range leaves max out.</summary>
         public static int Range(int min, int max) => max <= min ? min : rng.Next(min, max);
         /// <summary>The float range takes max in.</summary>
-        public static float Range(float min, float max) => min + (float)rng.NextDouble() * (max - min);
+        public static float Range(float min, float max) => min + (float)(rng.Next() / (double)(int.MaxValue - 1)) * (max - min);
         public static Vector3 insideUnitSphere
         {
             get

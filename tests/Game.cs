@@ -56,7 +56,7 @@ public class Game
     public void Stand(bool left)
     {
         string branch = left ? "BranchLeft" : "BranchRight";
-        while (Trunk().Take(2).Contains(branch)) SafeTap();
+        while (!Dead && Trunk().Take(2).Contains(branch)) SafeTap();
         Run(left ? "tap left" : "tap right");
     }
 

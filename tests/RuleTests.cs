@@ -22,6 +22,31 @@ public class RuleTests
         Assert.Contains("branches", game.Text("DeathRecap"));
     }
 
+    [Theory]
+    [InlineData("orc", true)]
+    [InlineData("orc", false)]
+    [InlineData("archer", true)]
+    [InlineData("archer", false)]
+    public void AnEnemyKillsTheDragonOnItsSideElseItCutsTheTrunk(string enemy, bool sameSide)
+    {
+        Game game = new Game("SampleScene");
+        if (enemy == "orc") TreeMap.instance.Ork_Troll_Spawner();
+        else TreeMap.instance.ArcherSpawner();
+        GameObject spawned = game.Objects().Last(g => g.name.EndsWith("(Clone)"));
+        bool enemyLeft = spawned.transform.position.x < 0;
+        // Slow cuts, so that no wave comes before the enemy's end.
+        for (int i = 0; i < 30 && !game.Dead && spawned != null; i++)
+        {
+            game.Stand(enemyLeft == sameSide);
+            int score = int.Parse(game.Text("counterText"));
+            game.Run("wait 0.45");
+            if (!sameSide && int.Parse(game.Text("counterText")) > score) return;
+        }
+        Assert.True(sameSide);
+        Assert.True(game.Dead);
+        Assert.Contains(enemy == "orc" ? "sword" : "arrow", TreeMap.instance.deathrecaptxt.text);
+    }
+
     [Fact]
     public void ACoinPaysFiveOnlyToTheDragonOnItsSide()
     {
