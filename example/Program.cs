@@ -11,6 +11,7 @@ public static class Program
     {
         Scenes.Register();
         Host.Load("MainMenuScene");
+        Host.Frame();
         string line;
         while ((line = Console.ReadLine()) != null)
         {

@@ -11,7 +11,15 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction> listeners = new List<UnityAction>();
         public void AddListener(UnityAction call) { listeners.Add(call); }
-        public void Invoke() { foreach (UnityAction call in listeners.ToArray()) call(); }
+        /// <summary>A listener that throws is reported and the others still run, as in Unity.</summary>
+        public void Invoke()
+        {
+            foreach (UnityAction call in listeners.ToArray())
+            {
+                try { call(); }
+                catch (System.Exception e) { System.Console.Error.WriteLine(e); }
+            }
+        }
     }
 }
 
