@@ -71,9 +71,9 @@ public class RunTests
     }
 
     [Fact]
-    public void Job3_AWaveComesAtCut30To49AndTheDragonsLevelUpAfterIt()
+    public void Job3_AWaveComesAtCut30To49AndTheDragonsLevelUpAfterEachModesWaves()
     {
-        Game game = new Game("SampleScene", ("Fire", 10), ("MaxFire", 10));
+        Game game = new Game("SampleScene", ("Fire", 50), ("MaxFire", 50));
         int cut = 0;
         while (!game.Objects().Any(g => g.name is "Orc(Clone)" or "Troll(Clone)" or "Archer(Clone)"))
         {
@@ -81,11 +81,16 @@ public class RunTests
             cut++;
         }
         Assert.InRange(cut, 30, 49);
-        Sprite sky = game.Find("Sky").GetComponent<SpriteRenderer>().sprite;
-        for (int i = 0; i < 120 && game.Find("Sky").GetComponent<SpriteRenderer>().sprite == sky; i++) game.Play(1);
-        Assert.False(game.Dead);
-        Assert.Equal("afternoon", game.Find("Sky").GetComponent<SpriteRenderer>().sprite.name);
+        SpriteRenderer sky = game.Find("Sky").GetComponent<SpriteRenderer>();
+        for (int i = 0; i < 120 && sky.sprite == null; i++) game.Play(1);
+        Assert.Equal("afternoon", sky.sprite.name);
         Assert.Equal(true, TreeMap.instance.animator.parameters["orange"]);
+        for (int i = 0; i < 400 && sky.sprite.name == "afternoon"; i++) game.Play(1);
+        Assert.False(game.Dead);
+        Assert.Equal("night", sky.sprite.name);
+        Assert.Equal(true, TreeMap.instance.animatorright.parameters["purpleright"]);
+        for (int i = 0; i < 200 && game.Find("Wizard(Clone)") == null; i++) game.Play(1);
+        Assert.NotNull(game.Find("Wizard(Clone)"));
     }
 
     [Fact]
@@ -115,7 +120,7 @@ public class RunTests
     static string[] Counts(Game game) => new[] { "BubbleCount", "FireCount", "IceCount" }.Select(t => game.Text(t).Substring(1)).ToArray();
 
     [Fact]
-    public void Job5_Issue5_EachGiftRaisesTheChargeItsPopupShows()
+    public void EachGiftRaisesTheChargeItsPopupShows()
     {
         Game game = new Game("SampleScene", ("Bubble", 1), ("Fire", 1), ("Ice", 1));
         TreeMap map = TreeMap.instance;
