@@ -75,12 +75,6 @@ public static class Scenes
 
     static T Named<T>(string name) where T : UnityEngine.Object, new() => new T { name = name };
 
-    static GameObject Hidden(Component c)
-    {
-        c.gameObject.SetActive(false);
-        return c.gameObject;
-    }
-
     /// <summary>Sets serialized fields by name, as a scene file does; those left unset that are
     /// plain texts, images, sounds, sprites, animators or particles get a blank one named after
     /// the field.</summary>
@@ -221,6 +215,7 @@ public static class Scenes
         Image gameOver = Add<Image>("GameOver");
         Image paused = Add<Image>("Paused");
         GameObject loading = Obj("Loading");
+        // TreeMap reads the panel's children by index: 2 (with its 0 and 3) and 3 (with its 0 and 1).
         GameObject chestPanel = Obj("AchievementPanel");
         Obj("Banner", chestPanel.transform);
         Button chest = Calls("Chest", "ChestUnlocked", chestPanel.transform);
@@ -302,7 +297,7 @@ public static class Scenes
         Calls(tutorial ? "Exit" : "LoadLevel", tutorial ? "ExitBtn" : "LoadLevel", ((GameObject)(tutorial ? fields["EndTut"] : gameOver.gameObject)).transform);
         Wire(treemap, fields);
         foreach (string hidden in new[] { "achievementText", "achievementImage", "outerAchievementsImage", "iceabilitytimertxt", "poisonTimerTxt" })
-            Hidden((Component)treemap.GetType().GetField(hidden).GetValue(treemap));
+            ((Component)treemap.GetType().GetField(hidden).GetValue(treemap)).gameObject.SetActive(false);
         foreach (GameObject panel in new[] { gameOver.gameObject, paused.gameObject, loading, chestPanel, (GameObject)fields["EndTut"] }) panel.SetActive(false);
 
         if (tutorial)

@@ -20,7 +20,6 @@ namespace UnityEngine
     public struct Touch
     {
         public TouchPhase phase;
-        public Vector2 position;
     }
 
     /// <summary>The host presses for one frame: a mouse press at a screen point, or a touch.</summary>
@@ -37,7 +36,7 @@ namespace UnityEngine
         {
             mouseDown = true;
             mousePosition = screenPoint;
-            touches.Add(new Touch { phase = TouchPhase.Began, position = screenPoint });
+            touches.Add(new Touch { phase = TouchPhase.Began });
         }
 
         internal static void Clear()

@@ -54,8 +54,6 @@ namespace UnityEngine
         internal bool inScene;
         bool active = true;
 
-        public GameObject() : this("New Game Object") { }
-
         /// <summary>A new object is part of the loaded scene, as in Unity.</summary>
         public GameObject(string name, params Type[] components) : this(name, true)
         {
