@@ -52,22 +52,25 @@ namespace UnityEngine
         public static void Load(string name)
         {
             foreach (GameObject g in objects.ToList()) Remove(g);
-            objects.Clear();
             touching.Clear();
             loaded = false;
             loads++;
             sceneName = name;
             scenes.First(s => s.Key == name).Value();
             loaded = true;
-            foreach (GameObject g in objects.ToList()) Awaken(g);
+            Wake(All<MonoBehaviour>());
         }
 
         internal static void Awaken(GameObject root)
         {
             if (!loaded || !root.activeInHierarchy) return;
-            foreach (MonoBehaviour b in Tree(root).SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList())
+            Wake(Tree(root).SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList());
+        }
+
+        static void Wake(IEnumerable<MonoBehaviour> behaviours)
+        {
+            foreach (MonoBehaviour b in behaviours.Where(b => !b.awoken))
             {
-                if (b.awoken) continue;
                 b.awoken = true;
                 b.Send("Awake");
                 if (b.enabled) b.Send("OnEnable");
@@ -85,7 +88,8 @@ namespace UnityEngine
             Time.time += deltaTime;
             foreach (Rigidbody2D body in All<Rigidbody2D>()) body.transform.position = body.transform.position + (Vector3)(body.velocity * deltaTime);
             Triggers();
-            foreach (GameObject g in Active()) Awaken(g);
+            // Scripts on objects that have just become active wake before they start.
+            Wake(All<MonoBehaviour>());
             List<MonoBehaviour> behaviours = All<MonoBehaviour>().Where(b => b.enabled).ToList();
             foreach (MonoBehaviour b in behaviours.Where(b => !b.started))
             {
