@@ -381,7 +381,7 @@ public class ShopManager : MonoBehaviour {
 			coinUI.text = availCoins.ToString ();
 			SaveLoadPrefManager.instance.setPref(SaveLoadPrefManager.instance.getBubble(), currbubble);
 			SaveLoadPrefManager.instance.setPref (SaveLoadPrefManager.instance.getCoins(), availCoins);
-			itemavailabilities [1].text = currbubble.ToString () + "/" + maxbubble.ToString ();
+			BubbleTxtRefresh ();
 		}
 	}
 
@@ -393,7 +393,7 @@ public class ShopManager : MonoBehaviour {
 			coinUI.text = availCoins.ToString ();
 			SaveLoadPrefManager.instance.setPref(SaveLoadPrefManager.instance.getFire(), currfire);
 			SaveLoadPrefManager.instance.setPref (SaveLoadPrefManager.instance.getCoins(), availCoins);
-            itemavailabilities[0].text = currfire.ToString() + "/" + maxfire.ToString();
+            FireTxtRefresh();
         }
 	}
 
@@ -405,7 +405,7 @@ public class ShopManager : MonoBehaviour {
 			coinUI.text = availCoins.ToString ();
 			SaveLoadPrefManager.instance.setPref(SaveLoadPrefManager.instance.getIce(), currice);
 			SaveLoadPrefManager.instance.setPref (SaveLoadPrefManager.instance.getCoins(), availCoins);
-			itemavailabilities [2].text = currice.ToString () + "/" + maxice.ToString ();
+			IceTxtRefresh ();
 		}
 	}
 

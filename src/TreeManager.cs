@@ -185,7 +185,7 @@ public class TreeManager : MonoBehaviour {
         int b = 0;
         int c = 0;
 
-        for(int i=6;i<Map.Length;i++) {
+        for(int i=6;i<Map.Length-1;i++) {
             if(Map[i].gameObject.tag.Equals(Tiles[0].gameObject.tag)) {
                 c += 1;
             }

@@ -121,6 +121,12 @@ public class TreeMap : MonoBehaviour
     int coinCounter;
     int achCoinCounter;
     int achGems;
+    // What an earlier game over of this run already added to the saved totals, so that a game
+    // over after a continue adds only what came since.
+    int savedCoinCounter;
+    int savedKillOrc;
+    int savedDestroyArrow;
+    int savedAvoidWizard;
     int coinspawner;
     /// <summary>
     /// Index 0 is the lowest tile and index 9 the top. CutRoot keeps the array order and the world
@@ -313,8 +319,7 @@ public class TreeMap : MonoBehaviour
         // The first wave begins at a cut count of 30 to 49.
         nextwavestart = Random.Range(30, 50);
 
-        // Without an assistant, birdtimespawner stays 0. The cut count is at least 1 whenever
-        // Update compares them, so no bird ever comes.
+        // Without an assistant, birdtimespawner stays 0, so no bird ever comes.
         if (availbirds > 0)
         {
             birdtimespawner = 50;
@@ -638,7 +643,9 @@ public class TreeMap : MonoBehaviour
                     ishardstarted = false;
                 }
 
-                if (birdtimespawner == totalwoodscut)
+                // An enemy's cut may pass the trigger count between two taps, so reaching it is
+                // enough.
+                if (birdtimespawner > 0 && birdtimespawner <= totalwoodscut)
                 {
                     BirdSpwner();
                 }
@@ -2349,10 +2356,10 @@ public class TreeMap : MonoBehaviour
                     }
                 }
 
-                // Fire that reaches a wizard is used up without killing it.
+                // Fire that reaches a wizard on its side is used up without killing it.
                 if (currWizard != null)
                 {
-                    if (dragonFire.transform.position.x <= currWizard.transform.position.x)
+                    if (dragonFire.transform.position.x <= currWizard.transform.position.x && wizardSide == 0)
                     {
                         ab2.setAbilityDisable();
                         if (ab2.getAbilityLeft() > 0)
@@ -2432,7 +2439,7 @@ public class TreeMap : MonoBehaviour
 
                 if (currWizard != null)
                 {
-                    if (dragonFire.transform.position.x >= currWizard.transform.position.x)
+                    if (dragonFire.transform.position.x >= currWizard.transform.position.x && wizardSide == 1)
                     {
                         ab2.setAbilityDisable();
                         if (ab2.getAbilityLeft() > 0)
@@ -2440,7 +2447,7 @@ public class TreeMap : MonoBehaviour
                             abilityButtons[1].interactable = true;
                             ab2.resetAbilityDuration(1);
                         }
-                        thandler.LeftPlayer.transform.rotation = Quaternion.Euler(0, 0, 0);
+                        thandler.RightPlayer.transform.rotation = Quaternion.Euler(0, 0, 0);
                         Destroy(dragonFire);
                     }
                 }
@@ -2582,8 +2589,8 @@ public class TreeMap : MonoBehaviour
     /// </summary>
     public void CutRoot()
     {
-        // Wave and bird triggers in Update compare against this count with ==. The count only ever
-        // grows by one, so no trigger value can be skipped over.
+        // Wave and bird triggers in Update compare against this count after tap cuts. Enemies' cuts
+        // come here too, so the bird's trigger, which can fall during a wave, is reached with <=.
         totalwoodscut++;
         // The death check reads slots 0 and 1 before the shift. A branch that is deadly to the
         // player's side in either of the two lowest slots ends the run. Tiles[1] is deadly for
@@ -2635,8 +2642,7 @@ public class TreeMap : MonoBehaviour
         abilitytime--;
         int doomed = 0;
         // Unity destroys objects at the end of the frame. Map[main] therefore still holds the old
-        // bottom tile until it is overwritten below, and checkMapPattern still reads its tag as
-        // one of the top four.
+        // bottom tile until it is overwritten below, so checkMapPattern leaves that slot out.
         Destroy(Map[main]);
         // A value of -1 means no tile is queued. Any other value is a Tiles index that must be
         // placed on this cut before any other rule applies.
@@ -2649,8 +2655,8 @@ public class TreeMap : MonoBehaviour
             {
                 doomed = 1;
             }
-            // This returns a tile kind missing from the top four slots, or -1 when all three kinds
-            // appear. Forcing a missing kind keeps every kind showing up regularly.
+            // This returns a tile kind missing from the three slots under the new tile, or -1 when
+            // all three kinds appear. Forcing a missing kind keeps every kind showing up regularly.
             int choice = checkMapPattern(Map);
             if (choice == -1)
             {
@@ -2851,18 +2857,22 @@ public class TreeMap : MonoBehaviour
     }
 
     /// <summary>
-    /// The score and this run's kill counts are stored, and each is added to its lifetime total,
-    /// before CheckAchievementProgress is called.
+    /// The score and this run's kill counts are stored, and each is added to its lifetime total
+    /// (less what an earlier game over of this run added), before CheckAchievementProgress is
+    /// called.
     /// </summary>
     public void handleAchievementStatus()
     {
         SaveLoadPrefManager.instance.setPref(SaveLoadPrefManager.instance.getscroreName(), counter);
         SaveLoadPrefManager.instance.setPref(SaveLoadPrefManager.instance.getachorcin1Name(), killOrc);
-        SaveLoadPrefManager.instance.setPref(SaveLoadPrefManager.instance.getachorcName(), SaveLoadPrefManager.instance.getPref(SaveLoadPrefManager.instance.getachorcName()) + killOrc);
+        SaveLoadPrefManager.instance.setPref(SaveLoadPrefManager.instance.getachorcName(), SaveLoadPrefManager.instance.getPref(SaveLoadPrefManager.instance.getachorcName()) + killOrc - savedKillOrc);
         SaveLoadPrefManager.instance.setPref(SaveLoadPrefManager.instance.getacharrowin1Name(), destroyArrow);
-        SaveLoadPrefManager.instance.setPref(SaveLoadPrefManager.instance.getacharrowName(), SaveLoadPrefManager.instance.getPref(SaveLoadPrefManager.instance.getacharrowName()) + destroyArrow);
+        SaveLoadPrefManager.instance.setPref(SaveLoadPrefManager.instance.getacharrowName(), SaveLoadPrefManager.instance.getPref(SaveLoadPrefManager.instance.getacharrowName()) + destroyArrow - savedDestroyArrow);
         SaveLoadPrefManager.instance.setPref(SaveLoadPrefManager.instance.getachwizardin1Name(), avoidWizard);
-        SaveLoadPrefManager.instance.setPref(SaveLoadPrefManager.instance.getachwizardName(), SaveLoadPrefManager.instance.getPref(SaveLoadPrefManager.instance.getachwizardName()) + avoidWizard);
+        SaveLoadPrefManager.instance.setPref(SaveLoadPrefManager.instance.getachwizardName(), SaveLoadPrefManager.instance.getPref(SaveLoadPrefManager.instance.getachwizardName()) + avoidWizard - savedAvoidWizard);
+        savedKillOrc = killOrc;
+        savedDestroyArrow = destroyArrow;
+        savedAvoidWizard = avoidWizard;
 
         completedAchievements = ach.CheckAchievementProgress();
 
@@ -2871,7 +2881,7 @@ public class TreeMap : MonoBehaviour
 
     /// <summary>
     /// This shows the first pending achievement and removes it from the list. Reward sprite 0 adds
-    /// coins and 1 adds gems. Opening the chest calls ChestUnlocked, which after 3 s comes back
+    /// coins and 1 adds gems, saved at once. Opening the chest calls ChestUnlocked, which after 3 s comes back
     /// here for the next one. An empty list hides the panel and shows the game-over panel.
     /// </summary>
     public void HandleChests()
@@ -2893,11 +2903,12 @@ public class TreeMap : MonoBehaviour
             if (completedAchievements[0].getRewardSpriteIndex() == 0)
             {
                 achCoinCounter += completedAchievements[0].getReward();
-                
+                SaveLoadPrefManager.instance.setPref(SaveLoadPrefManager.instance.getCoins(), SaveLoadPrefManager.instance.getPref(SaveLoadPrefManager.instance.getCoins()) + completedAchievements[0].getReward());
             }
             else if (completedAchievements[0].getRewardSpriteIndex() == 1)
             {
                 achGems += completedAchievements[0].getReward();
+                SaveLoadPrefManager.instance.setPref(SaveLoadPrefManager.instance.getGems(), SaveLoadPrefManager.instance.getPref(SaveLoadPrefManager.instance.getGems()) + completedAchievements[0].getReward());
                 gameOverGems.text = achGems.ToString();
             }
             completedAchievements.RemoveAt(0);
@@ -3021,7 +3032,8 @@ public class TreeMap : MonoBehaviour
 
     /// <summary>
     /// The run ends here. Ability buttons are locked and saved totals are updated: coins are the
-    /// stored coins plus run coins plus achievement coins, plus any gems. The best score is posted
+    /// stored coins plus the run coins that no earlier game over of this run saved; achievement
+    /// coins and gems are saved as each chest is shown. The best score is posted
     /// only when beaten. Ability charges are saved capped at their max prefs, so 7 bubbles against
     /// a max of 5 saves 5.
     /// </summary>
@@ -3084,8 +3096,9 @@ public class TreeMap : MonoBehaviour
         gameover = true;
         handleAchievementStatus();
 
-        int storedcoins = SaveLoadPrefManager.instance.getPref(SaveLoadPrefManager.instance.getCoins()) + coinCounter + achCoinCounter;
-        int storedgems = SaveLoadPrefManager.instance.getPref(SaveLoadPrefManager.instance.getGems()) + achGems;
+        int storedcoins = SaveLoadPrefManager.instance.getPref(SaveLoadPrefManager.instance.getCoins()) + coinCounter - savedCoinCounter;
+        int storedgems = SaveLoadPrefManager.instance.getPref(SaveLoadPrefManager.instance.getGems());
+        savedCoinCounter = coinCounter;
 
         gameOverScore.text = counter.ToString();
         gameOverCoins.text = coinCounter.ToString();
@@ -3266,9 +3279,9 @@ public class TreeMap : MonoBehaviour
             }
             else if (adspurpose == 2)
             {
-                // Twice the run's coins are added on top of the already saved total. A saved total
-                // of 100 with 40 run coins becomes 180.
-                int storedcoins = SaveLoadPrefManager.instance.getPref(SaveLoadPrefManager.instance.getCoins()) + coinCounter*2;
+                // The run's coins, already saved once by GameOver, are added again, so the run
+                // pays double. A saved total of 100 with 40 run coins becomes 140.
+                int storedcoins = SaveLoadPrefManager.instance.getPref(SaveLoadPrefManager.instance.getCoins()) + coinCounter;
                 gameOverCoins.text = (coinCounter*2).ToString();
                 SaveLoadPrefManager.instance.setPref(SaveLoadPrefManager.instance.getCoins(), storedcoins);
                 adspurpose = 0;
@@ -3297,9 +3310,9 @@ public class TreeMap : MonoBehaviour
     }
 
     /// <summary>
-    /// This counts the tile kinds in slots 6 to 9 of the Map field and returns the first kind that
-    /// is absent, testing 0, then 1, then 2. It returns -1 when all three appear. For example, top
-    /// tags Tiles[0], Tiles[1], Tiles[1], Tiles[0] give 2.
+    /// This counts the tile kinds in slots 6 to 8 of the Map field, under the new top tile, and
+    /// returns the first kind that is absent, testing 0, then 1, then 2. It returns -1 when all
+    /// three appear. For example, tags Tiles[0], Tiles[1], Tiles[1] give 2.
     /// </summary>
     public int checkMapPattern(GameObject[] map)
     {
@@ -3307,7 +3320,7 @@ public class TreeMap : MonoBehaviour
         int countused = 0;
         int countleft = 0;
         int countright = 0;
-        for (int i = 6; i < Map.Length; i++)
+        for (int i = 6; i < Map.Length - 1; i++)
         {
             if (Map[i].gameObject.tag.Equals(Tiles[0].gameObject.tag))
             {

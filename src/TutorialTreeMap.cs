@@ -899,15 +899,15 @@ public class TutorialTreeMap : MonoBehaviour
         // prefab's position.
         if (Map[index].gameObject.tag.Equals(this.Tiles[0].gameObject.tag))
         {
-            tempcoin.transform.position = new Vector3(thandler.LeftPlayer.transform.position.x, (-3.35f) + ((float)index * 1.24f - 0.69f), 0f);
+            tempcoin.transform.position = new Vector3(thandler.LeftPlayer.transform.position.x, (-2.7f) + ((float)index * 1.7f - 0.69f), 0f);
         }
         if (Map[index].gameObject.tag.Equals(this.Tiles[1].gameObject.tag))
         {
-            tempcoin.transform.position = new Vector3(thandler.RightPlayer.transform.position.x, (-3.35f) + ((float)index * 1.24f - 0.69f), 0f);
+            tempcoin.transform.position = new Vector3(thandler.RightPlayer.transform.position.x, (-2.7f) + ((float)index * 1.7f - 0.69f), 0f);
         }
         if (Map[index].gameObject.tag.Equals(this.Tiles[2].gameObject.tag))
         {
-            tempcoin.transform.position = new Vector3(thandler.LeftPlayer.transform.position.x, (-3.35f) + ((float)index * 1.24f - 0.69f), 0f);
+            tempcoin.transform.position = new Vector3(thandler.LeftPlayer.transform.position.x, (-2.7f) + ((float)index * 1.7f - 0.69f), 0f);
         }
         coins.Add(tempcoin);
     }
@@ -1085,8 +1085,8 @@ public class TutorialTreeMap : MonoBehaviour
 
         if (coinspawner == 0)
         {
-            // The new coin goes on the tile that just wrapped to the top slot. Its y is -3.35 +
-            // 19*1.24 - 0.69 = 19.52.
+            // The new coin goes on the tile that just wrapped to the top slot. Its y is -2.7 +
+            // 19*1.7 - 0.69 = 28.91.
             CoinsSpawner(index);
         }
 
@@ -1163,11 +1163,15 @@ public class TutorialTreeMap : MonoBehaviour
     /// <summary>
     /// Marks the static PlayerDead flag, plays both death animations and sets gameover, which stops
     /// the cut, bubble and ice processing in Update. The state branches still run. finalCoinsScore
-    /// is computed but not shown.
+    /// is computed but not shown. Only the first call acts: callers that run every frame keep
+    /// calling it after the death.
     /// </summary>
     public void GameOver()
     {
-        
+        if (gameover)
+        {
+            return;
+        }
 
         setPlayerDead();
 
@@ -1302,8 +1306,8 @@ public class TutorialTreeMap : MonoBehaviour
             dragonFire.transform.position = new Vector3(thandler.LeftPlayer.transform.position.x, thandler.LeftPlayer.transform.position.y, 0f);
             dragonfireSpawnSide = 0;
             // On the left, both the fire and the player are turned 180° about y, so the fire's
-            // Translate(-left) moves toward +x. On the right, only the player turns, so the fire
-            // moves toward -x.
+            // Translate(-left) moves toward -x. On the right, only the player turns, so the fire
+            // moves toward +x.
             dragonFire.transform.rotation = Quaternion.Euler(0, 180, 0);
 
             thandler.LeftPlayer.transform.rotation = Quaternion.Euler(0, 180, 0);
@@ -2249,7 +2253,7 @@ public class TutorialTreeMap : MonoBehaviour
 
                 // Fire that leaves the screen (|x| > 10) gives the charge back as available if any
                 // remain, and the duration resets to 1.
-                if (dragonFire.transform.position.x > 10f)
+                if (dragonFire.transform.position.x < -10f)
                 {
                     ab2.setAbilityDisable();
                     if (ab2.getAbilityLeft() > 0) { abilityButtons[1].interactable = true; ab2.resetAbilityDuration(1); }
@@ -2312,7 +2316,7 @@ public class TutorialTreeMap : MonoBehaviour
                     }
                 }
 
-                if (dragonFire.transform.position.x < -10f)
+                if (dragonFire.transform.position.x > 10f)
                 {
                     ab2.setAbilityDisable();
                     if (ab2.getAbilityLeft() > 0) { abilityButtons[1].interactable = true; ab2.resetAbilityDuration(1); }
@@ -2523,7 +2527,7 @@ public class TutorialTreeMap : MonoBehaviour
                         sc = 1;
                     }
                     // Deadly only while approaching (countfire == 0) with the player on this side
-                    // within 1.0 of the column. Every frame in range calls GameOver again.
+                    // within 1.0 of the column. Every frame in range calls GameOver, which acts once.
                     if (Diam.transform.position.x <= thandler.RightPlayer.transform.position.x + 1f && thandler.right)
                     {
                         if (Diam.gameObject.tag.Equals(this.TilesDogCat[0].gameObject.tag))

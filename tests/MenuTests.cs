@@ -125,6 +125,8 @@ public class MenuTests
         for (int burn = 0; burn < 50; burn++)
         {
             GameObject[] before = tiles();
+            int queued = Game.Field<int>(tree, "mustToAdd");
+            int missing = Enumerable.Range(0, 3).FirstOrDefault(k => !before.Skip(7).Any(g => g.tag == Scenes.TileKinds[k]), -1);
             tree.BurnTree();
             Host.Frame();
             GameObject[] after = tiles();
@@ -132,6 +134,7 @@ public class MenuTests
             Assert.Equal(before.Skip(1), after.Take(9));
             Assert.Equal(7.81f, after[9].transform.position.y, 3);
             Assert.Equal(-3.35f, after[0].transform.position.y, 3);
+            if (queued == -1 && missing != -1) Assert.True(after[9].tag == Scenes.TileKinds[missing] || after[9].tag == "Trunk" && Game.Field<int>(tree, "mustToAdd") == missing);
             string kinds = string.Join(" ", after.Select(g => g.tag));
             Assert.DoesNotContain("BranchLeft BranchRight", kinds);
             Assert.DoesNotContain("BranchRight BranchLeft", kinds);

@@ -64,7 +64,7 @@ public class RuleTests
     }
 
     [Fact]
-    public void ACutPlacesTheQueuedTileElseOneUnlikeTwoEqualTilesBelowAndNeverOppositeBranchesTogether()
+    public void ACutPlacesTheQueuedTileElseAKindMissingFromTheThreeBelowOrOneUnlikeTwoEqualTilesAndNeverOppositeBranchesTogether()
     {
         Game game = new Game("SampleScene");
         TreeMap map = TreeMap.instance;
@@ -83,7 +83,12 @@ public class RuleTests
                 queuedSeen++;
                 Assert.Equal(kinds[queued], top);
             }
-            else if (below[8] == below[9]) Assert.NotEqual(below[9], top);
+            else
+            {
+                if (below[8] == below[9]) Assert.NotEqual(below[9], top);
+                int missing = Enumerable.Range(0, 3).FirstOrDefault(k => !below.Skip(7).Contains(kinds[k]), -1);
+                if (missing != -1) Assert.True(top == kinds[missing] || top == kinds[0] && Game.Field<int>(map, "mustToAdd") == missing);
+            }
             Assert.False(new[] { trunk[8], top }.OrderBy(k => k).SequenceEqual(new[] { "BranchLeft", "BranchRight" }));
         }
         Assert.True(queuedSeen > 0);

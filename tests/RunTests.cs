@@ -54,11 +54,16 @@ public class RunTests
     }
 
     [Fact]
-    public void Job2_ABubbleSavesTheDragonFromOneMeteor()
+    public void Job2_ABubbleSavesTheDragonFromOneMeteorAndFireAwayFromTheWizardFliesOn()
     {
-        Game game = new Game("SampleScene", ("Bubble", 1));
+        Game game = new Game("SampleScene", ("Bubble", 1), ("Fire", 1));
         TreeMap.instance.WizardSpawner();
         bool wizardLeft = game.Find("Wizard(Clone)").transform.position.x < 0;
+        // Fire breathed away from the wizard flies on, and the dragon turns back.
+        game.Stand(!wizardLeft);
+        game.Run("click Fire", "wait 0.5");
+        Assert.NotNull(game.Find("DragonFire(Clone)"));
+        Assert.Equal(0, game.Find(wizardLeft ? "Player_Right" : "Player").transform.eulerAngles.y);
         for (int i = 0; i < 50 && game.Find("Meteor(Clone)") == null; i++)
         {
             game.Stand(!wizardLeft);
@@ -115,6 +120,14 @@ public class RunTests
         Assert.True(popup.gameObject.activeSelf);
         int gift = System.Array.IndexOf(new[] { "bubble", "fire", "ice" }, popup.sprite.name);
         Assert.Equal(int.Parse(counts[gift]) + 1, int.Parse(Counts(game)[gift]));
+
+        // An enemy's cut, as an orc's chop, that reaches cut 50 brings the bird on the next tap.
+        game = new Game("SampleScene", ("Assistant", 1), ("Fire", 20), ("MaxFire", 20));
+        game.Play(49);
+        TreeMap.instance.CutRoot();
+        game.Play(1);
+        Assert.False(game.Dead);
+        Assert.NotNull(game.Find("Bird(Clone)"));
     }
 
     static string[] Counts(Game game) => new[] { "BubbleCount", "FireCount", "IceCount" }.Select(t => game.Text(t).Substring(1)).ToArray();
@@ -139,7 +152,7 @@ public class EndOfRunTests
     [Fact]
     public void Job5_AReachedAchievementOpensItsChestOnceAndPaysItsReward()
     {
-        Game game = new Game("SampleScene", ("Coins", 7));
+        Game game = new Game("SampleScene", ("Coins", 7), ("AchOrc", 10));
         for (int i = 0; i < 20; i++) game.SafeTap();
         int runCoins = int.Parse(game.Text("coinsText"));
         game.Run("wait 9");
@@ -150,6 +163,9 @@ public class EndOfRunTests
         Assert.Equal("100", game.Text("RewardAmount"));
         Assert.Equal("coins", game.Find("RewardKind").GetComponent<UnityEngine.UI.Image>().sprite.name);
         Assert.Equal(7 + runCoins + 100, game.prefs.getPref(game.prefs.getCoins()));
+        game.Run("wait 3.1", "click Chest");
+        Assert.Equal("Burn 10 orcs", game.Text("Caption"));
+        Assert.Equal(3, game.prefs.getPref(game.prefs.getGems()));
         game.Run("wait 3.1");
         Assert.Null(game.Find("AchievementPanel"));
         Assert.NotNull(game.Find("GameOver"));
@@ -190,7 +206,7 @@ public class EndOfRunTests
     public void Job7_AdsContinueTheRunAndDoubleTheCoinsOrSayTheyFailed()
     {
         Game game = new Game("SampleScene", ("Coins", 10));
-        for (int i = 0; i < 19; i++) game.SafeTap();
+        for (int i = 0; i < 17; i++) game.SafeTap();
         int runCoins = int.Parse(game.Text("coinsText"));
         Assert.True(runCoins > 0);
         while (!game.Dead) game.Run(game.Trunk().Take(2).Contains("BranchLeft") ? "tap left" : "tap right");
@@ -200,13 +216,16 @@ public class EndOfRunTests
         Assert.True(game.CanPress("Continue"));
         AdManager.instance.result = 1;
         game.Run("click DoubleCoins");
-        Assert.Equal(10 + runCoins * 3, game.prefs.getPref(game.prefs.getCoins()));
+        Assert.Equal(10 + runCoins * 2, game.prefs.getPref(game.prefs.getCoins()));
         Assert.False(game.CanPress("DoubleCoins"));
         game.Run("click Continue");
         Assert.False(game.Dead);
         Assert.Equal(1, TreeMap.instance.Healthbar.fillAmount);
         game.SafeTap();
         Assert.False(game.Dead);
-        Assert.Equal((5 * 21).ToString(), game.Text("counterText"));
+        Assert.Equal((5 * 19).ToString(), game.Text("counterText"));
+        game.Run("wait 9");
+        Assert.True(game.Dead);
+        Assert.Equal(10 + runCoins + int.Parse(game.Text("coinsText")), game.prefs.getPref(game.prefs.getCoins()));
     }
 }
