@@ -2881,8 +2881,8 @@ public class TreeMap : MonoBehaviour
 
     /// <summary>
     /// This shows the first pending achievement and removes it from the list. Reward sprite 0 adds
-    /// coins and 1 adds gems, saved at once. Opening the chest calls ChestUnlocked, which after 3 s comes back
-    /// here for the next one. An empty list hides the panel and shows the game-over panel.
+    /// coins and 1 adds gems, saved at once. Opening the chest calls ChestUnlocked, which after
+    /// 3 s comes back here for the next one. An empty list hides the panel and shows the game-over panel.
     /// </summary>
     public void HandleChests()
     {
@@ -3033,9 +3033,9 @@ public class TreeMap : MonoBehaviour
     /// <summary>
     /// The run ends here. Ability buttons are locked and saved totals are updated: coins are the
     /// stored coins plus the run coins that no earlier game over of this run saved; achievement
-    /// coins and gems are saved as each chest is shown. The best score is posted
-    /// only when beaten. Ability charges are saved capped at their max prefs, so 7 bubbles against
-    /// a max of 5 saves 5.
+    /// coins and gems are saved as each chest is shown. The best score is posted only when beaten.
+    /// Ability charges are saved capped at their max prefs, so 7 bubbles against a max of 5
+    /// saves 5.
     /// </summary>
     public void GameOver()
     {
