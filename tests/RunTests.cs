@@ -150,7 +150,7 @@ public class RunTests
 public class EndOfRunTests
 {
     [Fact]
-    public void Job5_AReachedAchievementOpensItsChestOnceAndPaysItsReward()
+    public void Job5_EachReachedAchievementOpensItsChestOnceAndItsRewardIsSaved()
     {
         Game game = new Game("SampleScene", ("Coins", 7), ("AchOrc", 10));
         for (int i = 0; i < 20; i++) game.SafeTap();
