@@ -119,7 +119,6 @@ public class TreeMap : MonoBehaviour
     float[] coinsposy = new float[10];
     bool[] coinsexistance = new bool[10];
     int coinCounter;
-    int achCoinCounter;
     int achGems;
     // What an earlier game over of this run already added to the saved totals, so that a game
     // over after a continue adds only what came since.
@@ -2902,7 +2901,6 @@ public class TreeMap : MonoBehaviour
 
             if (completedAchievements[0].getRewardSpriteIndex() == 0)
             {
-                achCoinCounter += completedAchievements[0].getReward();
                 SaveLoadPrefManager.instance.setPref(SaveLoadPrefManager.instance.getCoins(), SaveLoadPrefManager.instance.getPref(SaveLoadPrefManager.instance.getCoins()) + completedAchievements[0].getReward());
             }
             else if (completedAchievements[0].getRewardSpriteIndex() == 1)
@@ -3097,7 +3095,6 @@ public class TreeMap : MonoBehaviour
         handleAchievementStatus();
 
         int storedcoins = SaveLoadPrefManager.instance.getPref(SaveLoadPrefManager.instance.getCoins()) + coinCounter - savedCoinCounter;
-        int storedgems = SaveLoadPrefManager.instance.getPref(SaveLoadPrefManager.instance.getGems());
         savedCoinCounter = coinCounter;
 
         gameOverScore.text = counter.ToString();
@@ -3112,7 +3109,6 @@ public class TreeMap : MonoBehaviour
             SaveLoadPrefManager.instance.setPref(SaveLoadPrefManager.instance.getScore(), counter);
             MultiplayerController.Instance.PostScoreToLeaderBoard(counter);
         }
-        SaveLoadPrefManager.instance.setPref(SaveLoadPrefManager.instance.getGems(), storedgems);
         SaveLoadPrefManager.instance.setPref(SaveLoadPrefManager.instance.getCoins(), storedcoins);
 
         if (ab1.getAbilityLeft() > SaveLoadPrefManager.instance.getPref(SaveLoadPrefManager.instance.getMaxBubble()))
