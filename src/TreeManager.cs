@@ -66,10 +66,9 @@ public class TreeManager : MonoBehaviour {
         // Swapping positions and slots pairwise bubbles the bottom tile up to the last slot while
         // every other tile moves one slot down.
         for (int i=0;i<Map.Length-1;i++) {
-            Vector3 k = Map[i].transform.position;
-            Vector3 n = Map[i+1].transform.position;
-            Map[i].transform.position = n;
-            Map[i + 1].transform.position = k;
+            Vector3 temppos = Map[i].transform.position;
+            Map[i].transform.position = Map[i+1].transform.position;
+            Map[i + 1].transform.position = temppos;
             GameObject temp = Map[i];
             Map[i] = Map[i+1];
             Map[i+1] = temp;

@@ -410,7 +410,7 @@ public class TreeMap : MonoBehaviour
             // for Tiles[1].
             if (coinspawner == i)
             {
-                tempcoin = Instantiate(coin) as GameObject;
+                tempcoin = Instantiate(coin);
                 if (Map[i].gameObject.tag.Equals(Tiles[0].gameObject.tag))
                 {
                     tempcoin.transform.position = new Vector3(-1.27f, -2.7f + (i * 1.7f) - 0.69f, 0);
@@ -929,11 +929,10 @@ public class TreeMap : MonoBehaviour
             troll = Diam.GetComponent<Animator>();
         }
 
-        // This local array shadows the float[] choice field.
-        double[] choice = { -14, 14 };
-        objectchoice = Random.Range(0, choice.Length);
+        float[] side = { -14, 14 };
+        objectchoice = Random.Range(0, side.Length);
 
-        Diam.transform.position = new Vector3((float)choice[objectchoice], -3.92f, 0);
+        Diam.transform.position = new Vector3(side[objectchoice], -3.92f, 0);
 
 
     }
@@ -944,7 +943,7 @@ public class TreeMap : MonoBehaviour
     /// </summary>
     public void CoinsSpawner(int index)
     {
-        tempcoin = Instantiate(coin) as GameObject;
+        tempcoin = Instantiate(coin);
         if (Map[index].gameObject.tag.Equals(Tiles[0].gameObject.tag))
         {
             tempcoin.transform.position = new Vector3(-1.27f, -2.7f + (index * 1.7f) - 0.69f, 0);
@@ -2627,10 +2626,9 @@ public class TreeMap : MonoBehaviour
         // Every other tile drops one index and 1.7 units, so the tile at y -1.0 ends at -2.7.
         for (int i = 0; i < Map.Length - 1; i++)
         {
-            Vector3 temppos1 = Map[i].transform.position;
-            Vector3 temppos2 = Map[i + 1].transform.position;
-            Map[i].transform.position = temppos2;
-            Map[i + 1].transform.position = temppos1;
+            Vector3 temppos = Map[i].transform.position;
+            Map[i].transform.position = Map[i + 1].transform.position;
+            Map[i + 1].transform.position = temppos;
             GameObject temp = Map[i];
             Map[i] = Map[i + 1];
             Map[i + 1] = temp;

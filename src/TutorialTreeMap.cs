@@ -204,54 +204,54 @@ public class TutorialTreeMap : MonoBehaviour
 
         // Fixed starting trunk. Tile i sits at y = -2.7 + i*1.7, so Map[0] is at -2.7 and Map[19]
         // at 29.6. The tags of Tiles[0/1/2] decide the branch checks in CutRoot and CoinsSpawner.
-        Map[0] = Instantiate(this.Tiles[0]) as GameObject;
+        Map[0] = Instantiate(Tiles[0]);
         Map[0].transform.position = new Vector3(0f, -2.7f + (0 * 1.7f), 0f);
-        Map[1] = Instantiate(this.Tiles[1]) as GameObject;
+        Map[1] = Instantiate(Tiles[1]);
         Map[1].transform.position = new Vector3(0f, -2.7f + (1 * 1.7f), 0f);
-        Map[2] = Instantiate(this.Tiles[0]) as GameObject;
+        Map[2] = Instantiate(Tiles[0]);
         Map[2].transform.position = new Vector3(0f, -2.7f + (2 * 1.7f), 0f);
 
-        Map[3] = Instantiate(this.Tiles[0]) as GameObject;
+        Map[3] = Instantiate(Tiles[0]);
         Map[3].transform.position = new Vector3(0f, -2.7f + (3 * 1.7f), 0f);
-        Map[4] = Instantiate(this.Tiles[0]) as GameObject;
+        Map[4] = Instantiate(Tiles[0]);
         Map[4].transform.position = new Vector3(0f, -2.7f + (4 * 1.7f), 0f);
-        Map[5] = Instantiate(this.Tiles[1]) as GameObject;
+        Map[5] = Instantiate(Tiles[1]);
         Map[5].transform.position = new Vector3(0f, -2.7f + (5 * 1.7f), 0f);
-        Map[6] = Instantiate(this.Tiles[0]) as GameObject;
+        Map[6] = Instantiate(Tiles[0]);
         Map[6].transform.position = new Vector3(0f, -2.7f + (6 * 1.7f), 0f);
 
-        Map[7] = Instantiate(this.Tiles[0]) as GameObject;
+        Map[7] = Instantiate(Tiles[0]);
         Map[7].transform.position = new Vector3(0f, -2.7f + (7 * 1.7f), 0f);
-        Map[8] = Instantiate(this.Tiles[1]) as GameObject;
+        Map[8] = Instantiate(Tiles[1]);
         Map[8].transform.position = new Vector3(0f, -2.7f + (8 * 1.7f), 0f);
-        Map[9] = Instantiate(this.Tiles[0]) as GameObject;
+        Map[9] = Instantiate(Tiles[0]);
         Map[9].transform.position = new Vector3(0f, -2.7f + (9 * 1.7f), 0f);
-        Map[10] = Instantiate(this.Tiles[2]) as GameObject;
+        Map[10] = Instantiate(Tiles[2]);
         Map[10].transform.position = new Vector3(0f, -2.7f + (10 * 1.7f), 0f);
-        Map[11] = Instantiate(this.Tiles[2]) as GameObject;
+        Map[11] = Instantiate(Tiles[2]);
         Map[11].transform.position = new Vector3(0f, -2.7f + (11 * 1.7f), 0f);
 
-        Map[12] = Instantiate(this.Tiles[0]) as GameObject;
+        Map[12] = Instantiate(Tiles[0]);
         Map[12].transform.position = new Vector3(0f, -2.7f + (12 * 1.7f), 0f);
-        Map[13] = Instantiate(this.Tiles[1]) as GameObject;
+        Map[13] = Instantiate(Tiles[1]);
         Map[13].transform.position = new Vector3(0f, -2.7f + (13 * 1.7f), 0f);
-        Map[14] = Instantiate(this.Tiles[0]) as GameObject;
+        Map[14] = Instantiate(Tiles[0]);
         Map[14].transform.position = new Vector3(0f, -2.7f + (14 * 1.7f), 0f);
-        Map[15] = Instantiate(this.Tiles[0]) as GameObject;
+        Map[15] = Instantiate(Tiles[0]);
         Map[15].transform.position = new Vector3(0f, -2.7f + (15 * 1.7f), 0f);
-        Map[16] = Instantiate(this.Tiles[1]) as GameObject;
+        Map[16] = Instantiate(Tiles[1]);
         Map[16].transform.position = new Vector3(0f, -2.7f + (16 * 1.7f), 0f);
-        Map[17] = Instantiate(this.Tiles[0]) as GameObject;
+        Map[17] = Instantiate(Tiles[0]);
         Map[17].transform.position = new Vector3(0f, -2.7f + (17 * 1.7f), 0f);
-        Map[18] = Instantiate(this.Tiles[2]) as GameObject;
+        Map[18] = Instantiate(Tiles[2]);
         Map[18].transform.position = new Vector3(0f, -2.7f + (18 * 1.7f), 0f);
-        Map[19] = Instantiate(this.Tiles[0]) as GameObject;
+        Map[19] = Instantiate(Tiles[0]);
         Map[19].transform.position = new Vector3(0f, -2.7f + (19 * 1.7f), 0f);
 
         onetime = 0;
         // The pointer arrow is a Rigidbody2D driven by velocity. Each state bounces it between two
         // x limits by flipping its velocity.
-        current_pointing_arrow = Instantiate(point_arrows[2]) as GameObject;
+        current_pointing_arrow = Instantiate(point_arrows[2]);
         current_pointing_arrow.transform.position = new Vector3(4.38f, -1.92f, 0f);
         current_rgdbd_arrow = current_pointing_arrow.GetComponent<Rigidbody2D>();
         current_rgdbd_arrow.velocity = new Vector2(-1.5f, 1.5f);
@@ -324,7 +324,7 @@ public class TutorialTreeMap : MonoBehaviour
                 if (onetime == 0)
                 {
                     Destroy(current_pointing_arrow);
-                    current_pointing_arrow = Instantiate(point_arrows[0]) as GameObject;
+                    current_pointing_arrow = Instantiate(point_arrows[0]);
                     current_pointing_arrow.transform.position = new Vector3(-4.38f, -3.92f, 0f);
                     current_rgdbd_arrow = current_pointing_arrow.GetComponent<Rigidbody2D>();
                     current_rgdbd_arrow.velocity = new Vector2(-1.5f, 0f);
@@ -381,7 +381,7 @@ public class TutorialTreeMap : MonoBehaviour
             if (!orkSpawnDone)
             {
                 Destroy(current_pointing_arrow);
-                current_pointing_arrow = Instantiate(point_arrows[1]) as GameObject;
+                current_pointing_arrow = Instantiate(point_arrows[1]);
                 current_pointing_arrow.transform.position = new Vector3(-6f, -2.07f, 0f);
                 current_rgdbd_arrow = current_pointing_arrow.GetComponent<Rigidbody2D>();
                 current_rgdbd_arrow.velocity = new Vector2(-1.5f, 0f);
@@ -476,7 +476,7 @@ public class TutorialTreeMap : MonoBehaviour
             {
                 fireAbilityDone = false;
                 Destroy(current_pointing_arrow);
-                current_pointing_arrow = Instantiate(point_arrows[1]) as GameObject;
+                current_pointing_arrow = Instantiate(point_arrows[1]);
                 current_pointing_arrow.transform.position = new Vector3(-6f, -2.07f, 0f);
                 current_rgdbd_arrow = current_pointing_arrow.GetComponent<Rigidbody2D>();
                 current_rgdbd_arrow.velocity = new Vector2(-1.5f, 0f);
@@ -528,7 +528,7 @@ public class TutorialTreeMap : MonoBehaviour
             if (!archerSpawnDoneforsecondtime && spawnsecondarcher)
             {
                 Destroy(current_pointing_arrow);
-                current_pointing_arrow = Instantiate(point_arrows[2]) as GameObject;
+                current_pointing_arrow = Instantiate(point_arrows[2]);
                 current_pointing_arrow.transform.position = new Vector3(4.38f, -1.92f, 0f);
                 current_rgdbd_arrow = current_pointing_arrow.GetComponent<Rigidbody2D>();
                 current_rgdbd_arrow.velocity = new Vector2(-1.5f, 1.5f);
@@ -577,7 +577,7 @@ public class TutorialTreeMap : MonoBehaviour
             if (!enableIceOnce)
             {
                 Destroy(current_pointing_arrow);
-                current_pointing_arrow = Instantiate(point_arrows[2]) as GameObject;
+                current_pointing_arrow = Instantiate(point_arrows[2]);
                 current_pointing_arrow.transform.position = new Vector3(-8f, 1.3f, 0f);
                 current_rgdbd_arrow = current_pointing_arrow.GetComponent<Rigidbody2D>();
                 current_rgdbd_arrow.velocity = new Vector2(-1.5f, 1.5f);
@@ -615,7 +615,7 @@ public class TutorialTreeMap : MonoBehaviour
             if (!wizardSpawnDone)
             {
                 Destroy(current_pointing_arrow);
-                current_pointing_arrow = Instantiate(point_arrows[1]) as GameObject;
+                current_pointing_arrow = Instantiate(point_arrows[1]);
                 current_pointing_arrow.transform.position = new Vector3(-5f, -1f, 0f);
                 current_rgdbd_arrow = current_pointing_arrow.GetComponent<Rigidbody2D>();
                 current_rgdbd_arrow.velocity = new Vector2(-1.5f, 0f);
@@ -864,7 +864,7 @@ public class TutorialTreeMap : MonoBehaviour
         stopmove = false;
         // Random.Range with ints excludes the upper bound, so this picks TilesDogCat[0] or [1].
         // The prefab's tag then picks the ork or troll animator.
-        Diam = Instantiate(this.TilesDogCat[Random.Range(0, 2)]) as GameObject;
+        Diam = Instantiate(TilesDogCat[Random.Range(0, 2)]);
         if (side == 1)
         {
             // Mirrors the sprite so a right-side spawn faces left.
@@ -874,7 +874,7 @@ public class TutorialTreeMap : MonoBehaviour
         }
         countfire = 0;
         sc = 0;
-        if (Diam.gameObject.tag.Equals(this.TilesDogCat[0].gameObject.tag))
+        if (Diam.gameObject.tag.Equals(TilesDogCat[0].gameObject.tag))
         {
             ork = Diam.GetComponent<Animator>();
         }
@@ -882,32 +882,32 @@ public class TutorialTreeMap : MonoBehaviour
         {
             troll = Diam.GetComponent<Animator>();
         }
-        double[] x = new double[2] { -10.0, 10.0 };
+        float[] spawnX = new float[2] { -10.0f, 10.0f };
         objectchoice = side;
-        Diam.transform.position = new Vector3(((float)x[objectchoice]), -3.92f, 0f);
+        Diam.transform.position = new Vector3(spawnX[objectchoice], -3.92f, 0f);
     }
 
 
     public void CoinsSpawner(int index)
     {
 
-        tempcoin = Instantiate(coin) as GameObject;
+        tempcoin = Instantiate(coin);
 
 
         // A coin goes on the left player's column for Tiles[0] and Tiles[2] tiles, and on the
         // right column for Tiles[1]. If the tile has none of these tags, the coin stays at the
         // prefab's position.
-        if (Map[index].gameObject.tag.Equals(this.Tiles[0].gameObject.tag))
+        if (Map[index].gameObject.tag.Equals(Tiles[0].gameObject.tag))
         {
-            tempcoin.transform.position = new Vector3(thandler.LeftPlayer.transform.position.x, (-2.7f) + ((float)index * 1.7f - 0.69f), 0f);
+            tempcoin.transform.position = new Vector3(thandler.LeftPlayer.transform.position.x, -2.7f + (index * 1.7f - 0.69f), 0f);
         }
-        if (Map[index].gameObject.tag.Equals(this.Tiles[1].gameObject.tag))
+        if (Map[index].gameObject.tag.Equals(Tiles[1].gameObject.tag))
         {
-            tempcoin.transform.position = new Vector3(thandler.RightPlayer.transform.position.x, (-2.7f) + ((float)index * 1.7f - 0.69f), 0f);
+            tempcoin.transform.position = new Vector3(thandler.RightPlayer.transform.position.x, -2.7f + (index * 1.7f - 0.69f), 0f);
         }
-        if (Map[index].gameObject.tag.Equals(this.Tiles[2].gameObject.tag))
+        if (Map[index].gameObject.tag.Equals(Tiles[2].gameObject.tag))
         {
-            tempcoin.transform.position = new Vector3(thandler.LeftPlayer.transform.position.x, (-2.7f) + ((float)index * 1.7f - 0.69f), 0f);
+            tempcoin.transform.position = new Vector3(thandler.LeftPlayer.transform.position.x, -2.7f + (index * 1.7f - 0.69f), 0f);
         }
         coins.Add(tempcoin);
     }
@@ -1038,7 +1038,7 @@ public class TutorialTreeMap : MonoBehaviour
 
             // Checked before the shift, so a branch of Tiles[1] type in the lowest two slots ends
             // the run for PlayerSide 1; side 2 tests against Tiles[2] instead.
-            if (Map[1].gameObject.tag.Equals(this.Tiles[1].gameObject.tag) || Map[0].gameObject.tag.Equals(this.Tiles[1].gameObject.tag))
+            if (Map[1].gameObject.tag.Equals(Tiles[1].gameObject.tag) || Map[0].gameObject.tag.Equals(Tiles[1].gameObject.tag))
             {
                 GameOver();
             }
@@ -1049,7 +1049,7 @@ public class TutorialTreeMap : MonoBehaviour
             {
                 currentBubble.transform.position = new Vector3(thandler.RightPlayer.transform.position.x, thandler.RightPlayer.transform.position.y, 0f);
             }
-            if (Map[1].gameObject.tag.Equals(this.Tiles[2].gameObject.tag) || Map[0].gameObject.tag.Equals(this.Tiles[2].gameObject.tag))
+            if (Map[1].gameObject.tag.Equals(Tiles[2].gameObject.tag) || Map[0].gameObject.tag.Equals(Tiles[2].gameObject.tag))
             {
                 GameOver();
             }
@@ -1061,13 +1061,12 @@ public class TutorialTreeMap : MonoBehaviour
         // 19*1.7 = 29.6.
         for (int i = 0; i < Map.Length - 1; ++i)
         {
-            Vector3 temp2 = Map[i].transform.position;
-            Vector3 temp3 = Map[i + 1].transform.position;
-            Map[i].transform.position = temp3;
-            Map[i + 1].transform.position = temp2;
-            GameObject temp1 = Map[i];
+            Vector3 temppos = Map[i].transform.position;
+            Map[i].transform.position = Map[i + 1].transform.position;
+            Map[i + 1].transform.position = temppos;
+            GameObject temp = Map[i];
             Map[i] = Map[i + 1];
-            Map[i + 1] = temp1;
+            Map[i + 1] = temp;
         }
         // coinspawner starts at Random.Range(2, 10), so 2 to 9. A coin appears only on the cut
         // that brings it exactly to 0; it keeps going negative afterwards and is never reset, so
@@ -1240,15 +1239,15 @@ public class TutorialTreeMap : MonoBehaviour
         // -1 when all three appear.
         for (int i = 6; i < Map.Length; ++i)
         {
-            if (Map[i].gameObject.tag.Equals(this.Tiles[0].gameObject.tag))
+            if (Map[i].gameObject.tag.Equals(Tiles[0].gameObject.tag))
             {
                 countPlayer++;
             }
-            else if (Map[i].gameObject.tag.Equals(this.Tiles[1].gameObject.tag))
+            else if (Map[i].gameObject.tag.Equals(Tiles[1].gameObject.tag))
             {
                 countRight++;
             }
-            else if (Map[i].gameObject.tag.Equals(this.Tiles[2].gameObject.tag))
+            else if (Map[i].gameObject.tag.Equals(Tiles[2].gameObject.tag))
             {
                 countLeft++;
             }
@@ -1277,14 +1276,14 @@ public class TutorialTreeMap : MonoBehaviour
         if (thandler.left)
         {
             
-            currentBubble = Instantiate(bubbleAbilityanim) as GameObject;
+            currentBubble = Instantiate(bubbleAbilityanim);
             currentBubble.transform.position = new Vector3(thandler.LeftPlayer.transform.position.x, thandler.LeftPlayer.transform.position.y, 0f);
         }
         else if (thandler.right)
         {
            
             
-            currentBubble = Instantiate(bubbleAbilityanim) as GameObject;
+            currentBubble = Instantiate(bubbleAbilityanim);
             currentBubble.transform.position = new Vector3(thandler.RightPlayer.transform.position.x, thandler.RightPlayer.transform.position.y, 0f);
         }
 
@@ -1299,7 +1298,7 @@ public class TutorialTreeMap : MonoBehaviour
         ab2.AbilityEnable();
         abilitiesUiText[1].text = "x" + ab2.getAbilityLeft().ToString();
         abilityButtons[1].interactable = false;
-        dragonFire = Instantiate(dragonFirePrefab) as GameObject;
+        dragonFire = Instantiate(dragonFirePrefab);
 
         if (thandler.left)
         {
@@ -1329,12 +1328,12 @@ public class TutorialTreeMap : MonoBehaviour
     {
         
             eggspawned = false;
-            currBird = Instantiate(Birds) as GameObject;
-            float[] x = new float[2] { -10.0f, 10.0f };
+            currBird = Instantiate(Birds);
+            float[] spawnX = new float[2] { -10.0f, 10.0f };
             // The bird always comes from the right (x = 10) and flies left, so only the birdside
             // == 1 paths in UpdateBird and UpdateEggs run.
             birdside = 1;
-            currBird.transform.position = new Vector3(((float)x[birdside]), (1.43f), 0f);
+            currBird.transform.position = new Vector3(spawnX[birdside], 1.43f, 0f);
             BirdSpawnDone = true;
         
     }
@@ -1351,7 +1350,7 @@ public class TutorialTreeMap : MonoBehaviour
         // Resets the per-archer timers so a second spawn waits its full 2 s before shooting.
         waitingTimeBefArrow = 2f;
         arrowspawned = false;
-        currArcher = Instantiate(Archer) as GameObject;
+        currArcher = Instantiate(Archer);
         if (side == 1)
         {
             Vector3 archerScale = currArcher.transform.localScale;
@@ -1383,11 +1382,11 @@ public class TutorialTreeMap : MonoBehaviour
         iceabilitytimertxt.text = iceabilitytimer.ToString();
         iceabilitytimertxt.gameObject.SetActive(true);
 
-        currentice = Instantiate(iceabilityanim) as GameObject;
+        currentice = Instantiate(iceabilityanim);
         iceanim = currentice.GetComponent<Animator>();
         currentice.transform.position = new Vector3(1f, 1f, 0f);
 
-        currenticehealth = Instantiate(icehealth) as GameObject;
+        currenticehealth = Instantiate(icehealth);
         icehealthanim = currenticehealth.GetComponent<Animator>();
         // The overlay is offset 0.3 to the right of the health bar's transform position.
         currenticehealth.transform.position = new Vector3(Healthbar.transform.position.x + 0.3f, Healthbar.transform.position.y, 0f);
@@ -1410,7 +1409,7 @@ public class TutorialTreeMap : MonoBehaviour
                 if (currBird.transform.position.x > thandler.LeftPlayer.transform.position.x && (!eggspawned))
                 {
                     
-                    curregg = Instantiate(Eggs) as GameObject;
+                    curregg = Instantiate(Eggs);
                     curregg.transform.position = new Vector3(currBird.transform.position.x, currBird.transform.position.y, 0f);
                     curregg.transform.Translate(Vector2.down * Time.deltaTime * 2f);
                     eggspawned = true;
@@ -1431,7 +1430,7 @@ public class TutorialTreeMap : MonoBehaviour
 
                 if (currBird.transform.position.x < thandler.RightPlayer.transform.position.x && (!eggspawned))
                 {
-                    curregg = Instantiate(Eggs) as GameObject;
+                    curregg = Instantiate(Eggs);
                     curregg.transform.position = new Vector3(currBird.transform.position.x, currBird.transform.position.y, 0f);
                     curregg.transform.Translate(Vector2.down * Time.deltaTime * 2f);
                     eggspawned = true;
@@ -1584,7 +1583,7 @@ public class TutorialTreeMap : MonoBehaviour
 
     public void UpdateArcher()
     {
-        if (!(currArcher == null))
+        if (currArcher != null)
         {
             if (archerSide == 0)
             {
@@ -1604,7 +1603,7 @@ public class TutorialTreeMap : MonoBehaviour
                             }
                             if (waitingTimeBefArrow <= 0f)
                             {
-                                currArrow = Instantiate(Arrow) as GameObject;
+                                currArrow = Instantiate(Arrow);
                                 currArrow.transform.position = new Vector3(currArcher.transform.position.x + 1.5f, currArcher.transform.position.y, 0f);
                                 arrowspawned = true;
                                 archerAnim.SetBool("isAtk", false);
@@ -1654,7 +1653,7 @@ public class TutorialTreeMap : MonoBehaviour
                             }
                             if (waitingTimeBefArrow <= 0f)
                             {
-                                currArrow = Instantiate(Arrow) as GameObject;
+                                currArrow = Instantiate(Arrow);
                                 currArrow.transform.position = new Vector3(currArcher.transform.position.x - 1.5f, currArcher.transform.position.y, 0f);
                                 arrowspawned = true;
                                 archerAnim.SetBool("isAtk", false);
@@ -1688,7 +1687,7 @@ public class TutorialTreeMap : MonoBehaviour
 
     public void UpdateArrow()
     {
-        if (!(currArrow == null))
+        if (currArrow != null)
         {
             if (archerSide == 0)
             {
@@ -1703,7 +1702,7 @@ public class TutorialTreeMap : MonoBehaviour
                         GameOver();
                         Destroy(currArrow);
 
-                        if (!(currArcher == null))
+                        if (currArcher != null)
                         {
                             Destroy(currArcher);
                         }
@@ -1740,7 +1739,7 @@ public class TutorialTreeMap : MonoBehaviour
                         GameOver();
                         Destroy(currArrow);
 
-                        if (!(currArcher == null))
+                        if (currArcher != null)
                         {
                             Destroy(currArcher);
                         }
@@ -1815,18 +1814,18 @@ public class TutorialTreeMap : MonoBehaviour
 
         poisonspawned = false;
         timesOfTeleport = 0;
-        currWizard = Instantiate(Wizard) as GameObject;
+        currWizard = Instantiate(Wizard);
         wizardAnim = currWizard.GetComponent<Animator>();
         wizardAnim.SetBool("isMoving", true);
-        float[] x = new float[2] { -10.0f, 10.0f };
+        float[] spawnX = new float[2] { -10.0f, 10.0f };
         wizardSide = side;
-        currWizard.transform.position = new Vector3(((float)x[wizardSide]), (-3.82f), 0f);
+        currWizard.transform.position = new Vector3(spawnX[wizardSide], -3.82f, 0f);
         wizardSpawnDone = true;
     }
 
     public void UpdateWizard()
     {
-        if (!(currWizard == null))
+        if (currWizard != null)
         {
             if (wizardSide == 0)
             {
@@ -1854,7 +1853,7 @@ public class TutorialTreeMap : MonoBehaviour
                                 timesOfTeleport++;
                             }
                             wizardAnim.SetBool("isAtk", false);
-                            meteor = Instantiate(fireball) as GameObject;
+                            meteor = Instantiate(fireball);
                             // The meteor starts off-screen on the side opposite the wizard (x =
                             // ±12.38) and crosses toward the other player column.
                             meteor.transform.position = new Vector3(12.38f, 2.89f, 0f);
@@ -1895,7 +1894,7 @@ public class TutorialTreeMap : MonoBehaviour
                                 timesOfTeleport++;
                             }
                             wizardAnim.SetBool("isAtk", false);
-                            meteor = Instantiate(fireball) as GameObject;
+                            meteor = Instantiate(fireball);
                             meteor.transform.position = new Vector3(-12.38f, 2.89f, 0f);
                             meteorAnim = meteor.GetComponent<Animator>();
                             meteorAnim.SetInteger("meteo", 3);
@@ -1917,7 +1916,7 @@ public class TutorialTreeMap : MonoBehaviour
     /// </summary>
     public void UpdatePoison()
     {
-        if (!(currPoison == null))
+        if (currPoison != null)
         {
             poisontimer -= Time.deltaTime;
 
@@ -2228,7 +2227,7 @@ public class TutorialTreeMap : MonoBehaviour
                         coinsText.text = coinCounter.ToString();
 
                         tombstoneisdone = false;
-                        tombStone = Instantiate(tombstonePrefab) as GameObject;
+                        tombStone = Instantiate(tombstonePrefab);
                         tombStone.transform.position = new Vector3(currArcher.transform.position.x, 7f, 0f);
                         tombStone.transform.Translate(-Vector2.up * Time.deltaTime * 40f);
 
@@ -2293,7 +2292,7 @@ public class TutorialTreeMap : MonoBehaviour
 
                         spawnsecondarcher = true;
                         tombstoneisdone = false;
-                        tombStone = Instantiate(tombstonePrefab) as GameObject;
+                        tombStone = Instantiate(tombstonePrefab);
                         tombStone.transform.position = new Vector3(currArcher.transform.position.x, 7f, 0f);
                         tombStone.transform.Translate(-Vector2.up * Time.deltaTime * 40f);
 
@@ -2429,7 +2428,7 @@ public class TutorialTreeMap : MonoBehaviour
                         coinsText.text = coinCounter.ToString();
 
                         tombstoneisdone = false;
-                        tombStone = Instantiate(tombstonePrefab) as GameObject;
+                        tombStone = Instantiate(tombstonePrefab);
                         tombStone.transform.position = new Vector3(Diam.transform.position.x, 7f, 0f);
                         tombStone.transform.Translate(-Vector2.up * Time.deltaTime * 40f);
 
@@ -2448,7 +2447,7 @@ public class TutorialTreeMap : MonoBehaviour
                     if (waitingTimeBefork <= 0.5f && waitingTimeBefork > 0)
                     {
 
-                        if (Diam.gameObject.tag.Equals(this.TilesDogCat[0].gameObject.tag))
+                        if (Diam.gameObject.tag.Equals(TilesDogCat[0].gameObject.tag))
                         {
                             Diam.transform.position = new Vector3(Diam.transform.position.x, -3.92f, 0f);
                             ork.SetInteger("attack", 1);
@@ -2480,7 +2479,7 @@ public class TutorialTreeMap : MonoBehaviour
                     }
                     else if (waitingTimeBefork <= 0f)
                     {
-                        if (Diam.gameObject.tag.Equals(this.TilesDogCat[0].gameObject.tag))
+                        if (Diam.gameObject.tag.Equals(TilesDogCat[0].gameObject.tag))
                         {
                             Diam.transform.position = new Vector3(Diam.transform.position.x, -3.92f, 0f);
                             ork.SetInteger("attack", -1);
@@ -2530,7 +2529,7 @@ public class TutorialTreeMap : MonoBehaviour
                     // within 1.0 of the column. Every frame in range calls GameOver, which acts once.
                     if (Diam.transform.position.x <= thandler.RightPlayer.transform.position.x + 1f && thandler.right)
                     {
-                        if (Diam.gameObject.tag.Equals(this.TilesDogCat[0].gameObject.tag))
+                        if (Diam.gameObject.tag.Equals(TilesDogCat[0].gameObject.tag))
                         {
                             ork.SetInteger("attack", 1);
                         }
@@ -2569,7 +2568,7 @@ public class TutorialTreeMap : MonoBehaviour
                         coinsText.text = coinCounter.ToString();
 
                         tombstoneisdone = false;
-                        tombStone = Instantiate(tombstonePrefab) as GameObject;
+                        tombStone = Instantiate(tombstonePrefab);
                         tombStone.transform.position = new Vector3(Diam.transform.position.x, 7f, 0f);
                         tombStone.transform.Translate(-Vector2.up * Time.deltaTime * 40f);
 
@@ -2589,7 +2588,7 @@ public class TutorialTreeMap : MonoBehaviour
                     waitingTimeBefork -= Time.deltaTime;
                     if (waitingTimeBefork <= 0.5f && waitingTimeBefork > 0)
                     {
-                        if (Diam.gameObject.tag.Equals(this.TilesDogCat[0].gameObject.tag))
+                        if (Diam.gameObject.tag.Equals(TilesDogCat[0].gameObject.tag))
                         {
                             Diam.transform.position = new Vector3(Diam.transform.position.x, -3.92f, 0f);
                             ork.SetInteger("attack", 1);
@@ -2620,7 +2619,7 @@ public class TutorialTreeMap : MonoBehaviour
                     }
                     else if (waitingTimeBefork <= 0f)
                     {
-                        if (Diam.gameObject.tag.Equals(this.TilesDogCat[0].gameObject.tag))
+                        if (Diam.gameObject.tag.Equals(TilesDogCat[0].gameObject.tag))
                         {
                             Diam.transform.position = new Vector3(Diam.transform.position.x, -3.92f, 0f);
                             ork.SetInteger("attack", -1);
@@ -2657,7 +2656,7 @@ public class TutorialTreeMap : MonoBehaviour
 
                     if (Diam.transform.position.x >= thandler.LeftPlayer.transform.position.x - 1f && thandler.left)
                     {
-                        if (Diam.gameObject.tag.Equals(this.TilesDogCat[0].gameObject.tag))
+                        if (Diam.gameObject.tag.Equals(TilesDogCat[0].gameObject.tag))
                         {
                             ork.SetInteger("attack", 1);
                         }
