@@ -71,7 +71,7 @@ public class TreeMap : MonoBehaviour
     public Image Healthbar;
     private float[] choice;
     public GameObject[] TilesDogCat;
-    private GameObject Diam;
+    private GameObject currOrk;
     public Animator animator;
     public Animator animatorright;
     public bool gameover;
@@ -197,7 +197,7 @@ public class TreeMap : MonoBehaviour
     float tombstonetimeBeforeDestroy = 2f;
     bool tombstoneisdone;
 
-    int sc;
+    int orkTurned;
     float waitOrkBeforeAnimationtime = 0.25f;
     Animator ork;
     Animator troll;
@@ -910,29 +910,29 @@ public class TreeMap : MonoBehaviour
     /// <summary>
     /// This spawns one orc or troll at random. The TilesDogCat[0] tag selects the ork animator and
     /// anything else the troll animator. objectchoice picks x -14 or 14 on the ground at y -3.92.
-    /// Only one is alive at a time, because Diam is overwritten.
+    /// Only one is alive at a time, because currOrk is overwritten.
     /// </summary>
     public void Ork_Troll_Spawner()
     {
         enemyobject = true;
         stopmove = false;
-        Diam = Instantiate(TilesDogCat[Random.Range(0, 2)]);
+        currOrk = Instantiate(TilesDogCat[Random.Range(0, 2)]);
         countfire = 0;
-        sc = 0;
+        orkTurned = 0;
 
-        if (Diam.gameObject.tag.Equals(TilesDogCat[0].gameObject.tag))
+        if (currOrk.gameObject.tag.Equals(TilesDogCat[0].gameObject.tag))
         {
-            ork = Diam.GetComponent<Animator>();
+            ork = currOrk.GetComponent<Animator>();
         }
         else
         {
-            troll = Diam.GetComponent<Animator>();
+            troll = currOrk.GetComponent<Animator>();
         }
 
         float[] side = { -14, 14 };
         objectchoice = Random.Range(0, side.Length);
 
-        Diam.transform.position = new Vector3(side[objectchoice], -3.92f, 0);
+        currOrk.transform.position = new Vector3(side[objectchoice], -3.92f, 0);
 
 
     }
@@ -1045,7 +1045,7 @@ public class TreeMap : MonoBehaviour
                 // moving the orc any further.
                 if (ab2.getAbilityEnable())
                 {
-                    if (Diam.transform.position.x <= dragonFire.transform.position.x)
+                    if (currOrk.transform.position.x <= dragonFire.transform.position.x)
                     {
                         if (thandler.left)
                         {
@@ -1070,7 +1070,7 @@ public class TreeMap : MonoBehaviour
                         coinsText.text = coinCounter.ToString();
                         tombstoneisdone = false;
                         tombStone = Instantiate(tombstonePrefab);
-                        tombStone.transform.position = new Vector3(Diam.transform.position.x, 7, 0);
+                        tombStone.transform.position = new Vector3(currOrk.transform.position.x, 7, 0);
                         tombStone.transform.Translate(Vector2.down * Time.deltaTime * 40);
                         Destroy(dragonFire);
                         killOrc++;
@@ -1088,7 +1088,7 @@ public class TreeMap : MonoBehaviour
                 // This phase starts once the orc is left of the right player's x, or once it has
                 // started retreating. countfire stays 1 from then on, so the retreat keeps running
                 // after the orc walks back past that x.
-                if (Diam.transform.position.x < thandler.RightPlayer.transform.position.x || countfire == 1)
+                if (currOrk.transform.position.x < thandler.RightPlayer.transform.position.x || countfire == 1)
                 {
                     waitingTimeBefork -= Time.deltaTime;
 
@@ -1097,19 +1097,19 @@ public class TreeMap : MonoBehaviour
                     // brings down onto the player can end the run.
                     if (waitingTimeBefork <= 0.5f && waitingTimeBefork > 0)
                     {
-                        if (Diam.gameObject.tag.Equals(TilesDogCat[0].gameObject.tag))
+                        if (currOrk.gameObject.tag.Equals(TilesDogCat[0].gameObject.tag))
                         {
-                            Diam.transform.position = new Vector3(Diam.transform.position.x, -3.92f, 0);
+                            currOrk.transform.position = new Vector3(currOrk.transform.position.x, -3.92f, 0);
                             ork.SetInteger("attack", 1);
                         }
                         else
                         {
-                            Diam.transform.position = new Vector3(Diam.transform.position.x, -3.92f, 0);
+                            currOrk.transform.position = new Vector3(currOrk.transform.position.x, -3.92f, 0);
                             troll.SetInteger("troll_attack", 1);
                         }
 
                         stopmove = true;
-                        Diam.transform.Translate(Vector2.left * Time.deltaTime * 0);
+                        currOrk.transform.Translate(Vector2.left * Time.deltaTime * 0);
 
                         if (cutfromork == 0)
                         {
@@ -1118,7 +1118,7 @@ public class TreeMap : MonoBehaviour
                             {
                                 if (effectsenabled == 1)
                                 {
-                                    Diam.GetComponent<AudioSource>().PlayOneShot(shootSoundork_troll, 0.8f);
+                                    currOrk.GetComponent<AudioSource>().PlayOneShot(shootSoundork_troll, 0.8f);
                                 }
                                 camShake.CamShakeLeftRight();
                                 Handheld.Vibrate();
@@ -1132,32 +1132,32 @@ public class TreeMap : MonoBehaviour
                     }
                     else if (waitingTimeBefork <= 0)
                     {
-                        if (Diam.gameObject.tag.Equals(TilesDogCat[0].gameObject.tag))
+                        if (currOrk.gameObject.tag.Equals(TilesDogCat[0].gameObject.tag))
                         {
-                            Diam.transform.position = new Vector3(Diam.transform.position.x, -3.92f, 0);
+                            currOrk.transform.position = new Vector3(currOrk.transform.position.x, -3.92f, 0);
                             ork.SetInteger("attack", -1);
                         }
                         else
                         {
-                            Diam.transform.position = new Vector3(Diam.transform.position.x, -3.92f, 0);
+                            currOrk.transform.position = new Vector3(currOrk.transform.position.x, -3.92f, 0);
                             troll.SetInteger("troll_attack", -1);
                         }
                         // The retreat moves 2 units/s to the right. The sprite is flipped only on
                         // the first retreat frame, because countfire is set to 1 straight after.
-                        Diam.transform.Translate(-Vector2.left * Time.deltaTime * 2);
+                        currOrk.transform.Translate(-Vector2.left * Time.deltaTime * 2);
                         if (countfire == 0)
                         {
-                            Vector3 theScale = Diam.transform.localScale;
+                            Vector3 theScale = currOrk.transform.localScale;
                             theScale.x *= -1;
-                            Diam.transform.localScale = theScale;
+                            currOrk.transform.localScale = theScale;
                         }
                         countfire = 1;
 
                         // Past x 20 the orc is gone. The timers are reset for the next orc, and
                         // checkWaveStatus spawns the next enemy or schedules the next wave.
-                        if (Diam.transform.position.x > 20f)
+                        if (currOrk.transform.position.x > 20f)
                         {
-                            Destroy(Diam);
+                            Destroy(currOrk);
                             enemyobject = false;
                             waitingTimeBefork = 0.5f;
                             cutfromork = 0;
@@ -1167,38 +1167,38 @@ public class TreeMap : MonoBehaviour
                     }
                 }
 
-                else if (Diam.transform.position.x >= thandler.RightPlayer.transform.position.x && countfire == 0)
+                else if (currOrk.transform.position.x >= thandler.RightPlayer.transform.position.x && countfire == 0)
                 {
                     if (!stopmove)
                     {
-                        Diam.transform.Translate(Vector2.left * Time.deltaTime * 2);
+                        currOrk.transform.Translate(Vector2.left * Time.deltaTime * 2);
                     }
 
-                    if (sc == 0)
+                    if (orkTurned == 0)
                     {
-                        Vector3 theScale = Diam.transform.localScale;
+                        Vector3 theScale = currOrk.transform.localScale;
                         theScale.x *= -1;
-                        Diam.transform.localScale = theScale;
-                        sc = 1;
+                        currOrk.transform.localScale = theScale;
+                        orkTurned = 1;
                     }
 
 
                     // The orc kills only a player on its own side who is within 1.5 units. A
                     // player on the other side is passed and the tree is chopped instead.
-                    if (Diam.transform.position.x <= thandler.RightPlayer.transform.position.x + 1.5f && thandler.right)
+                    if (currOrk.transform.position.x <= thandler.RightPlayer.transform.position.x + 1.5f && thandler.right)
                     {
-                        if (Diam.gameObject.tag.Equals(TilesDogCat[0].gameObject.tag))
+                        if (currOrk.gameObject.tag.Equals(TilesDogCat[0].gameObject.tag))
                         {
                             ork.SetInteger("attack", 1);
                         }
                         else
                         {
-                            Diam.transform.position = new Vector3(Diam.transform.position.x, -3.92f, 0);
+                            currOrk.transform.position = new Vector3(currOrk.transform.position.x, -3.92f, 0);
                             troll.SetInteger("troll_attack", 1);
                         }
 
                         stopmove = true;
-                        Diam.transform.Translate(Vector2.left * Time.deltaTime * 0);
+                        currOrk.transform.Translate(Vector2.left * Time.deltaTime * 0);
                         deathrecaptxt.text = "Orcs' sword is dangerous!";
                         GameOver();
                     }
@@ -1211,7 +1211,7 @@ public class TreeMap : MonoBehaviour
                 // approaches moving right, and it retreats left until x < -20.
                 if (ab2.getAbilityEnable())
                 {
-                    if (Diam.transform.position.x >= dragonFire.transform.position.x)
+                    if (currOrk.transform.position.x >= dragonFire.transform.position.x)
                     {
                         if (thandler.left)
                         {
@@ -1236,7 +1236,7 @@ public class TreeMap : MonoBehaviour
                         coinsText.text = coinCounter.ToString();
                         tombstoneisdone = false;
                         tombStone = Instantiate(tombstonePrefab);
-                        tombStone.transform.position = new Vector3(Diam.transform.position.x, 7, 0);
+                        tombStone.transform.position = new Vector3(currOrk.transform.position.x, 7, 0);
                         tombStone.transform.Translate(Vector2.down * Time.deltaTime * 40);
                         Destroy(dragonFire);
                         killOrc++;
@@ -1250,24 +1250,24 @@ public class TreeMap : MonoBehaviour
                     }
                 }
 
-                if (Diam.transform.position.x > thandler.LeftPlayer.transform.position.x || countfire == 1)
+                if (currOrk.transform.position.x > thandler.LeftPlayer.transform.position.x || countfire == 1)
                 {
                     waitingTimeBefork -= Time.deltaTime;
 
                     if (waitingTimeBefork <= 0.5f && waitingTimeBefork > 0)
                     {
-                        if (Diam.gameObject.tag.Equals(TilesDogCat[0].gameObject.tag))
+                        if (currOrk.gameObject.tag.Equals(TilesDogCat[0].gameObject.tag))
                         {
-                            Diam.transform.position = new Vector3(Diam.transform.position.x, -3.92f, 0);
+                            currOrk.transform.position = new Vector3(currOrk.transform.position.x, -3.92f, 0);
                             ork.SetInteger("attack", 1);
                         }
                         else
                         {
-                            Diam.transform.position = new Vector3(Diam.transform.position.x, -3.92f, 0);
+                            currOrk.transform.position = new Vector3(currOrk.transform.position.x, -3.92f, 0);
                             troll.SetInteger("troll_attack", 1);
                         }
                         stopmove = true;
-                        Diam.transform.Translate(Vector2.left * Time.deltaTime * 0);
+                        currOrk.transform.Translate(Vector2.left * Time.deltaTime * 0);
                         if (cutfromork == 0)
                         {
                             waitOrkBeforeAnimationtime -= Time.deltaTime;
@@ -1275,7 +1275,7 @@ public class TreeMap : MonoBehaviour
                             {
                                 if (effectsenabled == 1)
                                 {
-                                    Diam.GetComponent<AudioSource>().PlayOneShot(shootSoundork_troll, 0.8f);
+                                    currOrk.GetComponent<AudioSource>().PlayOneShot(shootSoundork_troll, 0.8f);
                                 }
                                 camShake.CamShakeLeftRight();
                                 Handheld.Vibrate();
@@ -1289,28 +1289,28 @@ public class TreeMap : MonoBehaviour
                     }
                     else if (waitingTimeBefork <= 0)
                     {
-                        if (Diam.gameObject.tag.Equals(TilesDogCat[0].gameObject.tag))
+                        if (currOrk.gameObject.tag.Equals(TilesDogCat[0].gameObject.tag))
                         {
-                            Diam.transform.position = new Vector3(Diam.transform.position.x, -3.92f, 0);
+                            currOrk.transform.position = new Vector3(currOrk.transform.position.x, -3.92f, 0);
                             ork.SetInteger("attack", -1);
                         }
                         else
                         {
-                            Diam.transform.position = new Vector3(Diam.transform.position.x, -3.92f, 0);
+                            currOrk.transform.position = new Vector3(currOrk.transform.position.x, -3.92f, 0);
                             troll.SetInteger("troll_attack", -1);
                         }
-                        Diam.transform.Translate(-Vector2.right * Time.deltaTime * 2);
+                        currOrk.transform.Translate(-Vector2.right * Time.deltaTime * 2);
                         if (countfire == 0)
                         {
-                            Vector3 theScale = Diam.transform.localScale;
+                            Vector3 theScale = currOrk.transform.localScale;
                             theScale.x *= -1;
-                            Diam.transform.localScale = theScale;
+                            currOrk.transform.localScale = theScale;
                         }
                         countfire = 1;
 
-                        if (Diam.transform.position.x < -20f)
+                        if (currOrk.transform.position.x < -20f)
                         {
-                            Destroy(Diam);
+                            Destroy(currOrk);
                             enemyobject = false;
                             waitingTimeBefork = 0.5f;
                             cutfromork = 0;
@@ -1320,29 +1320,29 @@ public class TreeMap : MonoBehaviour
                     }
                 }
 
-                else if (Diam.transform.position.x <= thandler.LeftPlayer.transform.position.x && countfire == 0)
+                else if (currOrk.transform.position.x <= thandler.LeftPlayer.transform.position.x && countfire == 0)
                 {
                     if (!stopmove)
                     {
-                        Diam.transform.Translate(Vector2.right * Time.deltaTime * 2);
+                        currOrk.transform.Translate(Vector2.right * Time.deltaTime * 2);
                     }
 
                     // A left-side player within 1.5 units of the orc dies, mirroring the right
                     // side.
-                    if (Diam.transform.position.x >= thandler.LeftPlayer.transform.position.x - 1.5f && thandler.left)
+                    if (currOrk.transform.position.x >= thandler.LeftPlayer.transform.position.x - 1.5f && thandler.left)
                     {
-                        if (Diam.gameObject.tag.Equals(TilesDogCat[0].gameObject.tag))
+                        if (currOrk.gameObject.tag.Equals(TilesDogCat[0].gameObject.tag))
                         {
                             ork.SetInteger("attack", 1);
                         }
                         else
                         {
-                            Diam.transform.position = new Vector3(Diam.transform.position.x, -3.92f, 0);
+                            currOrk.transform.position = new Vector3(currOrk.transform.position.x, -3.92f, 0);
                             troll.SetInteger("troll_attack", 1);
                         }
 
                         stopmove = true;
-                        Diam.transform.Translate(Vector2.right * Time.deltaTime * 0);
+                        currOrk.transform.Translate(Vector2.right * Time.deltaTime * 0);
                         deathrecaptxt.text = "Orcs' sword is dangerous!";
                         GameOver();
                     }
@@ -2489,10 +2489,10 @@ public class TreeMap : MonoBehaviour
                 if (!tombstoneisdone)
                 {
 
-                    if (Diam != null)
+                    if (currOrk != null)
                     {
                         tombStone.transform.GetChild(0).GetComponent<ParticleSystem>().Play();
-                        Destroy(Diam);
+                        Destroy(currOrk);
                         isenemydead = true;
                         checkWaveStatus();
                     }

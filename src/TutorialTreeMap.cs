@@ -28,7 +28,7 @@ public class TutorialTreeMap : MonoBehaviour
     private GameObject[] Map = new GameObject[20];
 
     public bool spawnsecondarcher;
-    public bool spawnseconddiam;
+    public bool spawnsecondork;
 
     private float waitingTimeBefPoison = 2f;
     private float waitingTimeBefArrow = 2f;
@@ -163,7 +163,7 @@ public class TutorialTreeMap : MonoBehaviour
         camShake = GameObject.FindGameObjectWithTag("ScreenShake").GetComponent<CameraShake>();
         // ENEMY SPAWNER //
         spawnsecondarcher = false;
-        spawnseconddiam = false;
+        spawnsecondork = false;
         TutorialState = 0;
         EndTutorial = false;
         tapactiveleft = false;
@@ -435,9 +435,9 @@ public class TutorialTreeMap : MonoBehaviour
             abilityButtons[2].interactable = false;
             abilityButtons[1].interactable = false;
 
-            // The second ork needs spawnseconddiam, which UpdateTombStone sets after the first ork
+            // The second ork needs spawnsecondork, which UpdateTombStone sets after the first ork
             // dies. It spawns on the side opposite the player.
-            if (!orkSpawnDoneforsecondtime && spawnseconddiam)
+            if (!orkSpawnDoneforsecondtime && spawnsecondork)
             {
                 Destroy(current_pointing_arrow);
                 if (thandler.left)
@@ -864,27 +864,27 @@ public class TutorialTreeMap : MonoBehaviour
         stopmove = false;
         // Random.Range with ints excludes the upper bound, so this picks TilesDogCat[0] or [1].
         // The prefab's tag then picks the ork or troll animator.
-        Diam = Instantiate(TilesDogCat[Random.Range(0, 2)]);
+        currOrk = Instantiate(TilesDogCat[Random.Range(0, 2)]);
         if (side == 1)
         {
             // Mirrors the sprite so a right-side spawn faces left.
-            Vector3 theScale = Diam.transform.localScale;
+            Vector3 theScale = currOrk.transform.localScale;
             theScale.x *= -1;
-            Diam.transform.localScale = theScale;
+            currOrk.transform.localScale = theScale;
         }
         countfire = 0;
-        sc = 0;
-        if (Diam.gameObject.tag.Equals(TilesDogCat[0].gameObject.tag))
+        orkTurned = 0;
+        if (currOrk.gameObject.tag.Equals(TilesDogCat[0].gameObject.tag))
         {
-            ork = Diam.GetComponent<Animator>();
+            ork = currOrk.GetComponent<Animator>();
         }
         else
         {
-            troll = Diam.GetComponent<Animator>();
+            troll = currOrk.GetComponent<Animator>();
         }
         float[] spawnX = new float[2] { -10.0f, 10.0f };
         objectchoice = side;
-        Diam.transform.position = new Vector3(spawnX[objectchoice], -3.92f, 0f);
+        currOrk.transform.position = new Vector3(spawnX[objectchoice], -3.92f, 0f);
     }
 
 
@@ -914,7 +914,7 @@ public class TutorialTreeMap : MonoBehaviour
 
     
 
-    private GameObject Diam;
+    private GameObject currOrk;
 
     public Animator animator;
     public Animator animatorright;
@@ -1015,7 +1015,7 @@ public class TutorialTreeMap : MonoBehaviour
     private int countfire;
     Animator ork, troll;
     private int orkspawnertimes;
-    private int sc;
+    private int orkTurned;
     private int countattack;
 
 
@@ -2350,11 +2350,11 @@ public class TutorialTreeMap : MonoBehaviour
                     dragonFireEplosionparticle = tombStone.GetComponentInChildren<ParticleSystem>();
                     dragonFireEplosionparticle.Play();
                     
-                    if (Diam != null)
+                    if (currOrk != null)
                     {
-                        Destroy(Diam);
+                        Destroy(currOrk);
                         currTutorialDone = true;
-                        spawnseconddiam = true;
+                        spawnsecondork = true;
                         Debug.Log("orc enemy dead");
                     }
                     else if (currArcher != null)
@@ -2409,8 +2409,8 @@ public class TutorialTreeMap : MonoBehaviour
                 {
                     // Only reached while ab2 is enabled, so dragonFire should still exist. After
                     // the kill, enemyobject = false stops all further ork logic, and the tombstone
-                    // removes Diam.
-                    if (Diam.transform.position.x <= dragonFire.transform.position.x)
+                    // removes currOrk.
+                    if (currOrk.transform.position.x <= dragonFire.transform.position.x)
                     {
                         if (thandler.left)
                         {
@@ -2429,7 +2429,7 @@ public class TutorialTreeMap : MonoBehaviour
 
                         tombstoneisdone = false;
                         tombStone = Instantiate(tombstonePrefab);
-                        tombStone.transform.position = new Vector3(Diam.transform.position.x, 7f, 0f);
+                        tombStone.transform.position = new Vector3(currOrk.transform.position.x, 7f, 0f);
                         tombStone.transform.Translate(-Vector2.up * Time.deltaTime * 40f);
 
                         Destroy(dragonFire);
@@ -2439,7 +2439,7 @@ public class TutorialTreeMap : MonoBehaviour
                         enemyobject = false;
                     }
                 }
-                if (Diam.transform.position.x < thandler.RightPlayer.transform.position.x + 0.7f || countfire == 1)
+                if (currOrk.transform.position.x < thandler.RightPlayer.transform.position.x + 0.7f || countfire == 1)
                 {
                     // waitingTimeBefork starts at 0.5, so the attack window (0, 0.5] begins at
                     // once. The hit waits a further 0.25 s, and cutfromork limits it to one cut.
@@ -2447,25 +2447,25 @@ public class TutorialTreeMap : MonoBehaviour
                     if (waitingTimeBefork <= 0.5f && waitingTimeBefork > 0)
                     {
 
-                        if (Diam.gameObject.tag.Equals(TilesDogCat[0].gameObject.tag))
+                        if (currOrk.gameObject.tag.Equals(TilesDogCat[0].gameObject.tag))
                         {
-                            Diam.transform.position = new Vector3(Diam.transform.position.x, -3.92f, 0f);
+                            currOrk.transform.position = new Vector3(currOrk.transform.position.x, -3.92f, 0f);
                             ork.SetInteger("attack", 1);
                         }
                         else
                         {
-                            Diam.transform.position = new Vector3(Diam.transform.position.x, -3.92f, 0f);
+                            currOrk.transform.position = new Vector3(currOrk.transform.position.x, -3.92f, 0f);
                             troll.SetInteger("troll_attack", 1);
                         }
                         stopmove = true;
-                        Diam.transform.Translate(-Vector2.left * Time.deltaTime * 0f);
+                        currOrk.transform.Translate(-Vector2.left * Time.deltaTime * 0f);
 
                         if (cutfromork == 0)
                         {
                             waitOrkBeforeAnimationtime -= Time.deltaTime;
                             if (waitOrkBeforeAnimationtime <= 0f)
                             {
-                                Diam.GetComponent<AudioSource>().PlayOneShot(shootSoundork_troll, 0.8f);
+                                currOrk.GetComponent<AudioSource>().PlayOneShot(shootSoundork_troll, 0.8f);
                                 camShake.CamShakeLeftRight();
                                 Handheld.Vibrate();
                                 burntreebyenemiesparticle.Play();
@@ -2479,32 +2479,32 @@ public class TutorialTreeMap : MonoBehaviour
                     }
                     else if (waitingTimeBefork <= 0f)
                     {
-                        if (Diam.gameObject.tag.Equals(TilesDogCat[0].gameObject.tag))
+                        if (currOrk.gameObject.tag.Equals(TilesDogCat[0].gameObject.tag))
                         {
-                            Diam.transform.position = new Vector3(Diam.transform.position.x, -3.92f, 0f);
+                            currOrk.transform.position = new Vector3(currOrk.transform.position.x, -3.92f, 0f);
                             ork.SetInteger("attack", -1);
                         }
                         else
                         {
-                            Diam.transform.position = new Vector3(Diam.transform.position.x, -3.92f, 0f);
+                            currOrk.transform.position = new Vector3(currOrk.transform.position.x, -3.92f, 0f);
                             troll.SetInteger("troll_attack", -1);
                         }
-                        Diam.transform.Translate(-Vector2.left * Time.deltaTime * 2f);
+                        currOrk.transform.Translate(-Vector2.left * Time.deltaTime * 2f);
                         // countfire marks the retreat: the sprite is flipped only once, and the
                         // retreat branch keeps running even after the ork has moved past the
                         // threshold.
                         if (countfire == 0) 
                         { 
-                            Vector3 theScale = Diam.transform.localScale;
+                            Vector3 theScale = currOrk.transform.localScale;
                             theScale.x *= -1;
-                            Diam.transform.localScale = theScale;
+                            currOrk.transform.localScale = theScale;
                         }
                         countfire = 1;
                         // Leaving the screen finishes the lesson and resets the timers for the
                         // next ork.
-                        if (Diam.transform.position.x > 10f)
+                        if (currOrk.transform.position.x > 10f)
                         {
-                            Destroy(Diam);
+                            Destroy(currOrk);
                             currTutorialDone = true;
                             enemyobject = false;
                             waitingTimeBefork = 0.5f;
@@ -2514,32 +2514,32 @@ public class TutorialTreeMap : MonoBehaviour
 
 
                 }
-                else if (Diam.transform.position.x >= thandler.RightPlayer.transform.position.x + 0.7f && countfire == 0)
+                else if (currOrk.transform.position.x >= thandler.RightPlayer.transform.position.x + 0.7f && countfire == 0)
                 {
                     if (!stopmove)
                     {
-                        Diam.transform.Translate(Vector2.left * Time.deltaTime * 2f);
+                        currOrk.transform.Translate(Vector2.left * Time.deltaTime * 2f);
                     }
 
-                    if (sc == 0)
+                    if (orkTurned == 0)
                     {
-                        sc = 1;
+                        orkTurned = 1;
                     }
                     // Deadly only while approaching (countfire == 0) with the player on this side
                     // within 1.0 of the column. Every frame in range calls GameOver, which acts once.
-                    if (Diam.transform.position.x <= thandler.RightPlayer.transform.position.x + 1f && thandler.right)
+                    if (currOrk.transform.position.x <= thandler.RightPlayer.transform.position.x + 1f && thandler.right)
                     {
-                        if (Diam.gameObject.tag.Equals(TilesDogCat[0].gameObject.tag))
+                        if (currOrk.gameObject.tag.Equals(TilesDogCat[0].gameObject.tag))
                         {
                             ork.SetInteger("attack", 1);
                         }
                         else
                         {
-                            Diam.transform.position = new Vector3(Diam.transform.position.x, -3.92f, 0f);
+                            currOrk.transform.position = new Vector3(currOrk.transform.position.x, -3.92f, 0f);
                             troll.SetInteger("troll_attack", 1);
                         }
                         stopmove = true;
-                        Diam.transform.Translate(Vector2.left * Time.deltaTime * 0f);
+                        currOrk.transform.Translate(Vector2.left * Time.deltaTime * 0f);
                         GameOver();
                     }
                 }
@@ -2550,7 +2550,7 @@ public class TutorialTreeMap : MonoBehaviour
 
                 if (ab2.getAbilityEnable())
                 {
-                    if (Diam.transform.position.x >= dragonFire.transform.position.x)
+                    if (currOrk.transform.position.x >= dragonFire.transform.position.x)
                     {
                         if (thandler.left)
                         {
@@ -2569,7 +2569,7 @@ public class TutorialTreeMap : MonoBehaviour
 
                         tombstoneisdone = false;
                         tombStone = Instantiate(tombstonePrefab);
-                        tombStone.transform.position = new Vector3(Diam.transform.position.x, 7f, 0f);
+                        tombStone.transform.position = new Vector3(currOrk.transform.position.x, 7f, 0f);
                         tombStone.transform.Translate(-Vector2.up * Time.deltaTime * 40f);
 
                         Destroy(dragonFire);
@@ -2583,30 +2583,30 @@ public class TutorialTreeMap : MonoBehaviour
 
                 // Left-side mirror: the ork enters from x = -10 and reaches the trunk at 0.7 short
                 // of the left player's x.
-                if (Diam.transform.position.x > thandler.LeftPlayer.transform.position.x - 0.7f || countfire == 1)
+                if (currOrk.transform.position.x > thandler.LeftPlayer.transform.position.x - 0.7f || countfire == 1)
                 {
                     waitingTimeBefork -= Time.deltaTime;
                     if (waitingTimeBefork <= 0.5f && waitingTimeBefork > 0)
                     {
-                        if (Diam.gameObject.tag.Equals(TilesDogCat[0].gameObject.tag))
+                        if (currOrk.gameObject.tag.Equals(TilesDogCat[0].gameObject.tag))
                         {
-                            Diam.transform.position = new Vector3(Diam.transform.position.x, -3.92f, 0f);
+                            currOrk.transform.position = new Vector3(currOrk.transform.position.x, -3.92f, 0f);
                             ork.SetInteger("attack", 1);
                         }
                         else
                         {
-                            Diam.transform.position = new Vector3(Diam.transform.position.x, -3.92f, 0f);
+                            currOrk.transform.position = new Vector3(currOrk.transform.position.x, -3.92f, 0f);
                             troll.SetInteger("troll_attack", 1);
                         }
                         stopmove = true;
-                        Diam.transform.Translate(-Vector2.left * Time.deltaTime * 0f);
+                        currOrk.transform.Translate(-Vector2.left * Time.deltaTime * 0f);
 
                         if (cutfromork == 0)
                         {
                             waitOrkBeforeAnimationtime -= Time.deltaTime;
                             if (waitOrkBeforeAnimationtime <= 0f)
                             {
-                                Diam.GetComponent<AudioSource>().PlayOneShot(shootSoundork_troll, 0.8f);
+                                currOrk.GetComponent<AudioSource>().PlayOneShot(shootSoundork_troll, 0.8f);
                                 camShake.CamShakeLeftRight();
                                 Handheld.Vibrate();
                                 burntreebyenemiesparticle.Play();
@@ -2619,27 +2619,27 @@ public class TutorialTreeMap : MonoBehaviour
                     }
                     else if (waitingTimeBefork <= 0f)
                     {
-                        if (Diam.gameObject.tag.Equals(TilesDogCat[0].gameObject.tag))
+                        if (currOrk.gameObject.tag.Equals(TilesDogCat[0].gameObject.tag))
                         {
-                            Diam.transform.position = new Vector3(Diam.transform.position.x, -3.92f, 0f);
+                            currOrk.transform.position = new Vector3(currOrk.transform.position.x, -3.92f, 0f);
                             ork.SetInteger("attack", -1);
                         }
                         else
                         {
-                            Diam.transform.position = new Vector3(Diam.transform.position.x, -3.92f, 0f);
+                            currOrk.transform.position = new Vector3(currOrk.transform.position.x, -3.92f, 0f);
                             troll.SetInteger("troll_attack", -1);
                         }
-                        Diam.transform.Translate(-Vector2.right * Time.deltaTime * 2f);
+                        currOrk.transform.Translate(-Vector2.right * Time.deltaTime * 2f);
                         if (countfire == 0)
                         {
-                            Vector3 theScale = Diam.transform.localScale;
+                            Vector3 theScale = currOrk.transform.localScale;
                             theScale.x *= -1;
-                            Diam.transform.localScale = theScale; 
+                            currOrk.transform.localScale = theScale; 
                         }
                         countfire = 1;
-                        if (Diam.transform.position.x < -10f)
+                        if (currOrk.transform.position.x < -10f)
                         {
-                            Destroy(Diam);
+                            Destroy(currOrk);
                             currTutorialDone = true;
                             enemyobject = false;
                             waitingTimeBefork = 0.5f;
@@ -2647,26 +2647,26 @@ public class TutorialTreeMap : MonoBehaviour
                         }
                     }
                 }
-                else if (Diam.transform.position.x <= thandler.LeftPlayer.transform.position.x - 0.7f && countfire == 0)
+                else if (currOrk.transform.position.x <= thandler.LeftPlayer.transform.position.x - 0.7f && countfire == 0)
                 {
                     if (!stopmove)
                     {
-                        Diam.transform.Translate(Vector2.right * Time.deltaTime * 2f);
+                        currOrk.transform.Translate(Vector2.right * Time.deltaTime * 2f);
                     }
 
-                    if (Diam.transform.position.x >= thandler.LeftPlayer.transform.position.x - 1f && thandler.left)
+                    if (currOrk.transform.position.x >= thandler.LeftPlayer.transform.position.x - 1f && thandler.left)
                     {
-                        if (Diam.gameObject.tag.Equals(TilesDogCat[0].gameObject.tag))
+                        if (currOrk.gameObject.tag.Equals(TilesDogCat[0].gameObject.tag))
                         {
                             ork.SetInteger("attack", 1);
                         }
                         else
                         {
-                            Diam.transform.position = new Vector3(Diam.transform.position.x, -3.92f, 0f);
+                            currOrk.transform.position = new Vector3(currOrk.transform.position.x, -3.92f, 0f);
                             troll.SetInteger("troll_attack", 1);
                         }
                         stopmove = true;
-                        Diam.transform.Translate(-Vector2.right * Time.deltaTime * 0f);
+                        currOrk.transform.Translate(-Vector2.right * Time.deltaTime * 0f);
                         GameOver();
                     }
                 }
