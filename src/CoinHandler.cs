@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
-public class Coinhandler : MonoBehaviour
+public class CoinHandler : MonoBehaviour
 {
     Vector3 position;
     // Use this for initialization

@@ -9,12 +9,12 @@ public class PlayerData  {
     public PlayerData(PlayerManager pl) {
         // The abilities dictionary must contain BUBBLE, FIRE and FREEZE or the indexer throws
         // KeyNotFoundException.
-        Dictionary<string, int> temp = new Dictionary<string,int>(pl.getAbilities());
+        Dictionary<string, int> abilities = pl.getAbilities();
         data = new int[5];
         data[0] = pl.getCoins();
-        data[1] = temp["BUBBLE"];
-        data[2] = temp["FIRE"];
-        data[3] = temp["FREEZE"];
+        data[1] = abilities["BUBBLE"];
+        data[2] = abilities["FIRE"];
+        data[3] = abilities["FREEZE"];
         data[4]=pl.getHighScore();
     }
 }

@@ -47,7 +47,6 @@ public static class SaveLoadManager {
             }
         }
         // Defaults in save order: coins, BUBBLE, FIRE, FREEZE, high score.
-        int[] d = { 1000, 5, 5, 5, 0 };
-        return d;
+        return new int[] { 1000, 5, 5, 5, 0 };
     }
 }

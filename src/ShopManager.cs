@@ -46,7 +46,7 @@ public class ShopManager : MonoBehaviour {
     private ShopButtons activeButton;
     public ScrollRect scrollRect;
 
-    private ulong lastspintime;
+    private ulong lastadstime;
     /// <summary>
     /// Ad cooldown in milliseconds, 60 seconds.
     /// </summary>
@@ -75,10 +75,10 @@ public class ShopManager : MonoBehaviour {
         {
             bgmusicshop.Play();
         }
-        // Without a saved time, lastspintime stays 0 and the ad is ready at once.
+        // Without a saved time, lastadstime stays 0 and the ad is ready at once.
         if (PlayerPrefs.HasKey("Lastadstime"))
         {
-            lastspintime = ulong.Parse(PlayerPrefs.GetString("Lastadstime"));
+            lastadstime = ulong.Parse(PlayerPrefs.GetString("Lastadstime"));
         }
 
         if (!isAdsReady())
@@ -230,9 +230,9 @@ public class ShopManager : MonoBehaviour {
                 
                 // Ticks are 100 ns, so dividing by TicksPerMillisecond gives ms. If the ad was
                 // pressed 15 s ago, m is 15000 and 45 s are left, shown as "00m 45s ".
-                ulong diff = ((ulong)DateTime.Now.Ticks - lastspintime);
+                ulong diff = ((ulong)DateTime.Now.Ticks - lastadstime);
                 ulong m = diff / TimeSpan.TicksPerMillisecond;
-                float secondsleft = (float)(msToWait - m) / 1000.0f; 
+                float secondsleft = (msToWait - m) / 1000.0f; 
 
                 string r = string.Empty;
                 // Whole hours are dropped before formatting minutes; a 60 s wait never reaches
@@ -246,9 +246,9 @@ public class ShopManager : MonoBehaviour {
     }
     private bool isAdsReady()
     {
-        ulong diff = ((ulong)DateTime.Now.Ticks - lastspintime);
+        ulong diff = ((ulong)DateTime.Now.Ticks - lastadstime);
         ulong m = diff / TimeSpan.TicksPerMillisecond;
-        float secondsleft = (float)(msToWait - m) / 1000.0f;
+        float secondsleft = (msToWait - m) / 1000.0f;
         // Ready only once strictly more than msToWait has passed.
         if(secondsleft < 0)
         {
@@ -354,7 +354,7 @@ public class ShopManager : MonoBehaviour {
     {
         AdManager.instance.ShowRewardAd();
         // The cooldown starts when the ad is requested, whether or not the reward arrives.
-        lastspintime = (ulong)DateTime.Now.Ticks;
+        lastadstime = (ulong)DateTime.Now.Ticks;
         PlayerPrefs.SetString("Lastadstime", DateTime.Now.Ticks.ToString());
         AdBtn.interactable = false;
     }

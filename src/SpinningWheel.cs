@@ -46,7 +46,7 @@ public class SpinningWheel : MonoBehaviour {
 
                 ulong diff = ((ulong)DateTime.Now.Ticks - lastspintime);
                 ulong m = diff / TimeSpan.TicksPerMillisecond;
-                float secondsleft = (float)(msToWait - m) / 1000.0f; 
+                float secondsleft = (msToWait - m) / 1000.0f; 
 
                 string r = string.Empty;
                 // Example: 11107 s left shows as "03h 05m 07s ".
@@ -73,7 +73,7 @@ public class SpinningWheel : MonoBehaviour {
     {
         ulong diff = ((ulong)DateTime.Now.Ticks - lastspintime);
         ulong m = diff / TimeSpan.TicksPerMillisecond;
-        float secondsleft = (float)(msToWait - m) / 1000.0f;
+        float secondsleft = (msToWait - m) / 1000.0f;
         // Ready only after strictly more than msToWait has passed.
         if (secondsleft < 0)
         {

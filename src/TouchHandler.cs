@@ -45,8 +45,8 @@ public class TouchHandler : MonoBehaviour {
         {
             // The map is looked up by name on every frame, so an object named "MapObject" with a
             // TreeMap must exist.
-            TreeMap globalpm = (TreeMap)GameObject.Find("MapObject").GetComponent<TreeMap>();
-            if (globalpm.gameover == false)
+            TreeMap treemap = GameObject.Find("MapObject").GetComponent<TreeMap>();
+            if (treemap.gameover == false)
             {
                 // Milliseconds since midnight, to whole seconds only. For example, 1:02:03 gives
                 // 3723000.
@@ -69,7 +69,7 @@ public class TouchHandler : MonoBehaviour {
                         {
                             // When this flag is set, the player counts as already on the left, so
                             // the tap attacks instead of playing the swap animation.
-                            if (globalpm.notswiftleft)
+                            if (treemap.notswiftleft)
                             {
                                 left = true;
                                 right = false;
@@ -79,7 +79,7 @@ public class TouchHandler : MonoBehaviour {
                             // the swap animation.
                             if (left == false)
                             {
-                                globalpm.animator.SetTrigger("swift");
+                                treemap.animator.SetTrigger("swift");
                             }
                             else
                             {
@@ -88,7 +88,7 @@ public class TouchHandler : MonoBehaviour {
 
                             left = true;
                             right = false;
-                            globalpm.notswiftleft = false;
+                            treemap.notswiftleft = false;
                             LeftPlayer.GetComponent<Renderer>().enabled = true;
                             RightPlayer.GetComponent<Renderer>().enabled = false;
                             needcut = 1;
@@ -103,7 +103,7 @@ public class TouchHandler : MonoBehaviour {
                             {
                                 // This mirrors the left branch, using the right-side flag and
                                 // triggers.
-                                if (globalpm.notswiftright)
+                                if (treemap.notswiftright)
                                 {
                                     left = false;
                                     right = true;
@@ -111,7 +111,7 @@ public class TouchHandler : MonoBehaviour {
                                 }
                                 if (right == false)
                                 {
-                                    globalpm.animatorright.SetTrigger("swiftright");
+                                    treemap.animatorright.SetTrigger("swiftright");
                                 }
                                 else
                                 {
@@ -120,7 +120,7 @@ public class TouchHandler : MonoBehaviour {
 
                                 left = false;
                                 right = true;
-                                globalpm.notswiftright = false;
+                                treemap.notswiftright = false;
                                 LeftPlayer.GetComponent<Renderer>().enabled = false;
                                 RightPlayer.GetComponent<Renderer>().enabled = true;
                                 needcut = 1;
