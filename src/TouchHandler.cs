@@ -50,7 +50,7 @@ public class TouchHandler : MonoBehaviour {
             {
                 // Milliseconds since midnight, to whole seconds only. For example, 1:02:03 gives
                 // 3723000.
-                thistime = System.DateTime.Now.Hour * (3600000) + System.DateTime.Now.Minute * 60000 + System.DateTime.Now.Second * 1000;
+                thistime = System.DateTime.Now.Hour * 3600000 + System.DateTime.Now.Minute * 60000 + System.DateTime.Now.Second * 1000;
 
                 if (Input.GetMouseButtonDown(0))
                 {

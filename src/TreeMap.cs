@@ -2635,12 +2635,12 @@ public class TreeMap : MonoBehaviour
         }
         // The coin countdown and the score advance on enemy cuts as well as on taps.
         coinspawner--;
-        int main = Map.Length - 1;
+        int top = Map.Length - 1;
         abilitytime--;
         int doomed = 0;
-        // Unity destroys objects at the end of the frame. Map[main] therefore still holds the old
+        // Unity destroys objects at the end of the frame. Map[top] therefore still holds the old
         // bottom tile until it is overwritten below, so checkMapPattern leaves that slot out.
-        Destroy(Map[main]);
+        Destroy(Map[top]);
         // A value of -1 means no tile is queued. Any other value is a Tiles index that must be
         // placed on this cut before any other rule applies.
         if (mustToAdd == -1)
@@ -2648,7 +2648,7 @@ public class TreeMap : MonoBehaviour
             // doomed marks a run of two equal tiles just below the top, and the new tile must then
             // differ from them. Two plain tiles force a branch, and two branches on the same side
             // force a plain tile.
-            if (Map[main - 1].gameObject.tag.Equals(Map[main - 2].gameObject.tag))
+            if (Map[top - 1].gameObject.tag.Equals(Map[top - 2].gameObject.tag))
             {
                 doomed = 1;
             }
@@ -2660,34 +2660,34 @@ public class TreeMap : MonoBehaviour
                 // No kind is missing, so the Start rules apply with doomed narrowing them. After a
                 // plain tile the draw is 1 or 2 if doomed, otherwise 0 to 2. After a branch the
                 // only choice when doomed is plain.
-                if (Map[main - 1].gameObject.tag.Equals(Tiles[0].gameObject.tag))
+                if (Map[top - 1].gameObject.tag.Equals(Tiles[0].gameObject.tag))
                 {
                     if (doomed == 1)
                     {
-                        Map[main] = Instantiate(Tiles[Random.Range(1, 3)]);
+                        Map[top] = Instantiate(Tiles[Random.Range(1, 3)]);
                     }
                     else
                     {
-                        Map[main] = Instantiate(Tiles[Random.Range(0, 3)]);
+                        Map[top] = Instantiate(Tiles[Random.Range(0, 3)]);
                     }
 
                 }
-                else if (Map[main - 1].gameObject.tag.Equals(Tiles[1].gameObject.tag))
+                else if (Map[top - 1].gameObject.tag.Equals(Tiles[1].gameObject.tag))
                 {
                     if (doomed == 1)
                     {
-                        Map[main] = Instantiate(Tiles[0]);
+                        Map[top] = Instantiate(Tiles[0]);
                     }
                     else
                     {
-                        Map[main] = Instantiate(Tiles[Random.Range(0, 2)]);
+                        Map[top] = Instantiate(Tiles[Random.Range(0, 2)]);
                     }
                 }
-                else if (Map[main - 1].gameObject.tag.Equals(Tiles[2].gameObject.tag))
+                else if (Map[top - 1].gameObject.tag.Equals(Tiles[2].gameObject.tag))
                 {
                     if (doomed == 1)
                     {
-                        Map[main] = Instantiate(Tiles[0]);
+                        Map[top] = Instantiate(Tiles[0]);
                     }
                     else
                     {
@@ -2699,7 +2699,7 @@ public class TreeMap : MonoBehaviour
                             num = Random.Range(0, 3);
                         }
 
-                        Map[main] = Instantiate(Tiles[num]);
+                        Map[top] = Instantiate(Tiles[num]);
                     }
 
                 }
@@ -2711,62 +2711,62 @@ public class TreeMap : MonoBehaviour
                 // the next cut.
                 if (choice == 0)
                 {
-                    Map[main] = Instantiate(Tiles[0]);
+                    Map[top] = Instantiate(Tiles[0]);
                 }
                 else if (choice == 1)
                 {
-                    if (Map[main - 1].gameObject.tag.Equals(Tiles[0].gameObject.tag))
+                    if (Map[top - 1].gameObject.tag.Equals(Tiles[0].gameObject.tag))
                     {
-                        Map[main] = Instantiate(Tiles[choice]);
+                        Map[top] = Instantiate(Tiles[choice]);
                     }
-                    else if (!Map[main - 1].gameObject.tag.Equals(Tiles[0].gameObject.tag))
+                    else if (!Map[top - 1].gameObject.tag.Equals(Tiles[0].gameObject.tag))
                     {
-                        Map[main] = Instantiate(Tiles[0]);
+                        Map[top] = Instantiate(Tiles[0]);
                         mustToAdd = choice;
                     }
                 }
                 else if (choice == 2)
                 {
-                    if (Map[main - 1].gameObject.tag.Equals(Tiles[0].gameObject.tag))
+                    if (Map[top - 1].gameObject.tag.Equals(Tiles[0].gameObject.tag))
                     {
-                        Map[main] = Instantiate(Tiles[choice]);
+                        Map[top] = Instantiate(Tiles[choice]);
                     }
-                    else if (!Map[main - 1].gameObject.tag.Equals(Tiles[0].gameObject.tag))
+                    else if (!Map[top - 1].gameObject.tag.Equals(Tiles[0].gameObject.tag))
                     {
-                        Map[main] = Instantiate(Tiles[0]);
+                        Map[top] = Instantiate(Tiles[0]);
                         mustToAdd = choice;
                     }
                 }
             }
             else if (choice == 0)
             {
-                Map[main] = Instantiate(Tiles[0]);
+                Map[top] = Instantiate(Tiles[0]);
             }
             else if (choice == 1)
             {
                 // A Tiles[1] branch never goes directly on a Tiles[2] branch, and the next case
                 // mirrors this. A plain tile goes between them and the forced branch is queued,
                 // which keeps a safe tile for a side switch.
-                if (Map[main - 1].gameObject.tag.Equals(Tiles[2].gameObject.tag))
+                if (Map[top - 1].gameObject.tag.Equals(Tiles[2].gameObject.tag))
                 {
-                    Map[main] = Instantiate(Tiles[0]);
+                    Map[top] = Instantiate(Tiles[0]);
                     mustToAdd = choice;
                 }
                 else
                 {
-                    Map[main] = Instantiate(Tiles[choice]);
+                    Map[top] = Instantiate(Tiles[choice]);
                 }
             }
             else if (choice == 2)
             {
-                if (Map[main - 1].gameObject.tag.Equals(Tiles[1].gameObject.tag))
+                if (Map[top - 1].gameObject.tag.Equals(Tiles[1].gameObject.tag))
                 {
-                    Map[main] = Instantiate(Tiles[0]);
+                    Map[top] = Instantiate(Tiles[0]);
                     mustToAdd = choice;
                 }
                 else
                 {
-                    Map[main] = Instantiate(Tiles[choice]);
+                    Map[top] = Instantiate(Tiles[choice]);
                 }
             }
         }
@@ -2774,12 +2774,12 @@ public class TreeMap : MonoBehaviour
         {
             // The queued tile is placed unconditionally on the next cut and the queue is cleared.
             // Only one tile can ever be queued, because mustToAdd is only set while it is -1.
-            Map[main] = Instantiate(Tiles[mustToAdd]);
+            Map[top] = Instantiate(Tiles[mustToAdd]);
             mustToAdd = -1;
         }
         doomed = 0;
         // The top slot sits at -2.7 + 9 * 1.7 = 12.6.
-        Map[main].transform.position = new Vector3(0, -2.7f + (main * 1.7f), 0);
+        Map[top].transform.position = new Vector3(0, -2.7f + (top * 1.7f), 0);
         // Each cut adds 5 to the score, so 40 cuts give 200.
         counter += 5;
         counterText.text = counter.ToString();
@@ -2788,7 +2788,7 @@ public class TreeMap : MonoBehaviour
         // the next gap.
         if (coinspawner == 0)
         {
-            CoinsSpawner(main);
+            CoinsSpawner(top);
         }
 
     }
