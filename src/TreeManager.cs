@@ -31,9 +31,9 @@ public class TreeManager : MonoBehaviour {
         Map[1]= Instantiate(Tiles[0]);
         Map[1].transform.position = new Vector3(x,-2.11f,0);
         Map[2]= Instantiate(Tiles[Random.Range(1, 3)]);
-        Map[2].transform.position = new Vector3(x,-0.8699999f,0);
+        Map[2].transform.position = new Vector3(x,-3.35f + (2 * 1.24f),0);
         Map[3]= Instantiate(Tiles[0]);
-        Map[3].transform.position = new Vector3(x,0.37000012f,0);
+        Map[3].transform.position = new Vector3(x,-3.35f + (3 * 1.24f),0);
         for (int i=4;i<10;i++) {
             // Every tile kind in Tiles must carry its own tag, since the previous tile is
             // identified only by tag.

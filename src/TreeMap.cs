@@ -3311,36 +3311,36 @@ public class TreeMap : MonoBehaviour
     public int checkMapPattern(GameObject[] map)
     {
         int nexttile = -1;
-        int countused = 0;
         int countleft = 0;
         int countright = 0;
+        int countplain = 0;
         for (int i = 6; i < Map.Length - 1; i++)
         {
             if (Map[i].gameObject.tag.Equals(Tiles[0].gameObject.tag))
             {
-                countright++;
+                countplain++;
             }
             else if (Map[i].gameObject.tag.Equals(Tiles[1].gameObject.tag))
             {
-                countused++;
+                countleft++;
             }
             else if (Map[i].gameObject.tag.Equals(Tiles[2].gameObject.tag))
             {
-                countleft++;
+                countright++;
             }
         }
 
         // The order of these tests sets the priority when two kinds are missing. A missing plain
         // tile always wins.
-        if (countright == 0)
+        if (countplain == 0)
         {
             nexttile = 0;
         }
-        else if (countused == 0)
+        else if (countleft == 0)
         {
             nexttile = 1;
         }
-        else if (countleft == 0)
+        else if (countright == 0)
         {
             nexttile = 2;
         }

@@ -1231,9 +1231,9 @@ public class TutorialTreeMap : MonoBehaviour
     public int checkMapPattern(GameObject[] map)
     {
         int index = -1;
-        int countRight = 0;
         int countLeft = 0;
-        int countPlayer = 0;
+        int countRight = 0;
+        int countPlain = 0;
         // Looks only at Map[6..19], skipping the six lowest tiles, and reads the Map field, not
         // the map argument. It returns the first tile type (0, 1, 2) missing from that window, or
         // -1 when all three appear.
@@ -1241,26 +1241,26 @@ public class TutorialTreeMap : MonoBehaviour
         {
             if (Map[i].gameObject.tag.Equals(Tiles[0].gameObject.tag))
             {
-                countPlayer++;
+                countPlain++;
             }
             else if (Map[i].gameObject.tag.Equals(Tiles[1].gameObject.tag))
             {
-                countRight++;
+                countLeft++;
             }
             else if (Map[i].gameObject.tag.Equals(Tiles[2].gameObject.tag))
             {
-                countLeft++;
+                countRight++;
             }
         }
-        if (countPlayer == 0)
+        if (countPlain == 0)
         {
             index = 0;
         }
-        else if (countRight == 0)
+        else if (countLeft == 0)
         {
             index = 1;
         }
-        else if (countLeft == 0)
+        else if (countRight == 0)
         {
             index = 2;
         }
