@@ -771,7 +771,7 @@ public class TutorialTreeMap : MonoBehaviour
                 totalwoodscut++;
                 // The Level Up banner shown at 50 and 200 cuts is hidden again three cuts later,
                 // at 53 and 203.
-                if ((totalwoodscut == 53)||(totalwoodscut == 203))
+                if (totalwoodscut == 53 || totalwoodscut == 203)
                 {
                     outerAchievementsImage.gameObject.SetActive(false);
                     achievementText.gameObject.SetActive(false);
@@ -2241,7 +2241,7 @@ public class TutorialTreeMap : MonoBehaviour
                 }
                 if (currWizard != null)
                 {
-                    if (dragonFire.transform.position.x <= (currWizard.transform.position.x))
+                    if (dragonFire.transform.position.x <= currWizard.transform.position.x)
                     {
                         ab2.setAbilityDisable();
                         if (ab2.getAbilityLeft() > 0) { abilityButtons[1].interactable = true; ab2.resetAbilityDuration(1); }
@@ -2304,7 +2304,7 @@ public class TutorialTreeMap : MonoBehaviour
                 }
                 if (currWizard != null)
                 {
-                    if (dragonFire.transform.position.x >= (currWizard.transform.position.x))
+                    if (dragonFire.transform.position.x >= currWizard.transform.position.x)
                     {
                         ab2.setAbilityDisable();
                         if (ab2.getAbilityLeft() > 0) { abilityButtons[1].interactable = true; ab2.resetAbilityDuration(1); }
